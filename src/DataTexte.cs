@@ -13,12 +13,12 @@ namespace BomberMaze
         /// </summary>
         public static List<TexteJeu> Datas;
         /// <summary>
-        /// Reads Textes\Langue&lt;Langue&gt;.txt under the current directory. If the file is
+        /// Reads Textes/Langue&lt;Langue&gt;.txt under the current directory. If the file is
         /// missing, nothing is added and no error is raised.
         /// </summary>
         public static void GetTexte(string Langue)
         {
-            string file = System.Environment.CurrentDirectory + "\\Textes\\Langue" + Langue + ".txt";
+            string file = System.IO.Path.Combine(System.Environment.CurrentDirectory, "Textes", "Langue" + Langue + ".txt");
             if (System.IO.File.Exists(file))
             {
                 string[] Lines = System.IO.File.ReadAllLines(file);

@@ -973,8 +973,7 @@ namespace BomberMaze
                                 menu.Chargement(Content);
                             }
                         }
-
-                        if (selection == -1)
+                        else if (selection == -1)
                         {
                             menu = new Menu(16);
                             menu.Chargement(Content);
@@ -1034,7 +1033,7 @@ namespace BomberMaze
                             menu = new Menu(18);
                             menu.Chargement(Content);
                             menu.Nombre = terrain.global.MondeMax;
-                            menu.selection = terrain.perso1.TypePerso;
+                            menu.selection = terrain.perso1.TypePerso + 1;
                         }
                         else if (terrain.perso2.SuperPouvoir < TAILLEECRAN || selection - 2 > terrain.global.MondeMax)
                         {

@@ -5,7 +5,6 @@ using System.IO;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -4569,7 +4568,7 @@ namespace BomberMaze
             if (perso1.TypePerso == perso2.TypePerso)
             {
                 perso2.TypePerso = perso1.TypePerso + 1;
-                if (perso2.TypePerso > 22)
+                if (perso2.TypePerso > 21)
                     perso2.TypePerso = 0;
             }
 
