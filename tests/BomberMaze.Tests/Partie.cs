@@ -38,9 +38,15 @@ namespace BomberMaze.Tests
         public Menu Menu => Lire<Menu>("menu");
         public bool MenuOn => Lire<bool>("MenuOn");
 
-        public T Lire<T>(string nom) => (T)typeof(Principal).GetField(nom, Prive).GetValue(Jeu);
-        public void Ecrire(string nom, object valeur) => typeof(Principal).GetField(nom, Prive).SetValue(Jeu, valeur);
-        public object Appeler(string nom, params object[] args) => typeof(Principal).GetMethod(nom, Prive).Invoke(Jeu, args);
+        public T Lire<T>(string nom) => Champ<T>(Jeu, nom);
+        public void Ecrire(string nom, object valeur) => Fixer(Jeu, nom, valeur);
+        public object Appeler(string nom, params object[] args) => Appel(Jeu, nom, args);
+
+        public static T Champ<T>(object objet, string nom) => (T)Membre(objet.GetType(), nom).GetValue(objet);
+        public static void Fixer(object objet, string nom, object valeur) => Membre(objet.GetType(), nom).SetValue(objet, valeur);
+        public static object Appel(object objet, string nom, params object[] args) => objet.GetType().GetMethod(nom, Prive).Invoke(objet, args);
+
+        static FieldInfo Membre(Type type, string nom) => type.GetField(nom, Prive) ?? Membre(type.BaseType, nom);
 
         /// <summary>
         /// What Update does when the open menu is confirmed (Enter, or Escape with -1).
@@ -81,10 +87,12 @@ namespace BomberMaze.Tests
 
         /// <summary>
         /// A new story game for one player, through the menus: name, difficulty, mode, players,
-        /// character, class and GO, with the cinematics left as the profile has them.
+        /// character, class and GO; the intro and opening cinematics are off unless asked for.
         /// </summary>
-        public void NouvellePartieSolo(int difficulte = 2, int perso = 1)
+        public void NouvellePartieSolo(int difficulte = 2, int perso = 1, bool cinematiques = false)
         {
+            Terrain.global.CinIntro = cinematiques;
+            Terrain.global.CinOpen = cinematiques;
             Choisir(3, 1);
             Choisir(9, 1);
             Choisir(22, difficulte);

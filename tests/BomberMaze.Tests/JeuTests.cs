@@ -1,0 +1,118 @@
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace BomberMaze.Tests
+{
+    /// <summary>
+    /// Play on world 1 level 1: the player starts on cell (1,1) of the map.
+    /// </summary>
+    public class JeuTests
+    {
+        static int[,] Matrice(Terrain terrain) => Partie.Champ<int[,]>(terrain, "Matrice");
+        static Monstre[] Monstres(Terrain terrain) => Partie.Champ<Monstre[]>(terrain, "monstres");
+
+        /// <summary>
+        /// Lets the 240-frame countdown before the player may act run out.
+        /// </summary>
+        static Terrain Pret(Partie partie)
+        {
+            partie.NouvellePartieSolo();
+            while (partie.Terrain.perso1.TempsAvApparition > 0)
+                partie.Terrain.TouchePerso(1);
+            return partie.Terrain;
+        }
+
+        [Fact]
+        public void UneBombeExploseCasseUnMurEtBlesseUnMonstre()
+        {
+            using (var partie = new Partie())
+            {
+                Terrain terrain = Pret(partie);
+                Matrice(terrain)[2, 1] = 5;
+                Monstre monstre = Monstres(terrain)[0];
+                monstre.Xpos = 32;
+                monstre.Ypos = 64;
+                double vie = monstre.VieReel;
+
+                Partie.Touches(Keys.W);
+                terrain.TouchePerso(1);
+                Partie.Touches();
+                Assert.Equal(3, Matrice(terrain)[1, 1]);
+                for (int i = 0; i < 100; i++)
+                    terrain.UpdateBombe();
+                terrain.UpdateDestruction(terrain.perso1);
+                terrain.UpdateMonstre();
+
+                Assert.Equal(0, Matrice(terrain)[1, 1]);
+                Assert.Equal(0, Matrice(terrain)[2, 1]);
+                Assert.True(monstre.VieReel < vie || monstre.Mort || Monstres(terrain)[0] == null);
+            }
+        }
+
+        [Fact]
+        public void UnBonusRamasseAgitEtUnPouvoirCouteSesCristaux()
+        {
+            using (var partie = new Partie())
+            {
+                Terrain terrain = Pret(partie);
+                int puissance = terrain.perso1.puissance;
+                Bonus[] bonus = Partie.Champ<Bonus[]>(terrain, "bonus");
+                bonus[0] = new Bonus(1, 1, 1);
+                terrain.UpdateBonus(terrain.perso1);
+                Assert.Equal(puissance + 1, terrain.perso1.puissance);
+                Assert.Null(bonus[0]);
+
+                terrain.perso1.SuperPouvoir = 30;
+                Partie.Touches(Keys.C);
+                terrain.TouchePerso(1);
+                Partie.Touches();
+                Assert.Equal(30 - terrain.CoutCristaux(terrain.perso1.TypePerso), terrain.perso1.SuperPouvoir);
+                Assert.Equal(90, terrain.TempsCercle);
+            }
+        }
+
+        [Fact]
+        public void LaSortieSOuvreQuandToutLesMonstresMeurentEtTermineLeNiveau()
+        {
+            using (var partie = new Partie())
+            {
+                Terrain terrain = Pret(partie);
+                int xSortie = Partie.Champ<int>(terrain, "Xsortie"), ySortie = Partie.Champ<int>(terrain, "Ysortie");
+                Assert.Equal(6, Matrice(terrain)[xSortie, ySortie]);
+
+                foreach (Monstre monstre in Monstres(terrain))
+                    monstre.Mort = true;
+                terrain.UpdateMonstre();
+                Assert.Equal(0, terrain.MonstreEnVie);
+                Assert.Equal(2, Matrice(terrain)[xSortie, ySortie]);
+
+                terrain.perso1.Xpos = xSortie * 32;
+                terrain.perso1.Ypos = ySortie * 32;
+                terrain.TouchePerso(1);
+                Assert.True(terrain.NewLvl);
+                partie.Images(1);
+                Assert.Equal(1, partie.Menu.type);
+            }
+        }
+
+        [Fact]
+        public void LesTouchesDeDebugFinissentLeNiveauEtDonnentTout()
+        {
+            using (var partie = new Partie())
+            {
+                Terrain terrain = Pret(partie);
+                Partie.Touches(Keys.R, Keys.T);
+                terrain.TouchePerso(1);
+                Assert.True(terrain.NewLvl);
+
+                Partie.Touches(Keys.O, Keys.P);
+                terrain.TouchePerso(1);
+                Partie.Touches();
+                Assert.Equal(30, terrain.perso1.vie);
+                Assert.Equal(256, terrain.perso1.SuperPouvoir);
+                Assert.Equal(21, terrain.perso1.puissance);
+                Assert.True(terrain.modFun);
+            }
+        }
+    }
+}
