@@ -193,9 +193,8 @@ namespace BomberMaze
         }
         public int GetVolumeMusique()
         {
-            // The cast truncates, so a stored volume slightly under a whole percent, such as
-            // 0.4999, reads back as 49.
-            return (int)(MediaPlayer.Volume * 100);
+            // Rounded, since a volume such as 0.53 is stored slightly under a whole percent.
+            return (int)System.Math.Round(MediaPlayer.Volume * 100);
         }
         public int GetVolumeSon()
         {
