@@ -1519,13 +1519,13 @@ namespace BomberMaze
                     if (num2 < 0)
                         num2 += 22;
                     spriteBatch.Draw(image2, new Vector2(-20 - Anime, 202f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
-                    if (num2 > Information[0, 1] + 1)
+                    if (num2 > Nombre + 1)
                         spriteBatch.Draw(image3, new Vector2(-20 - Anime, 202f), new Color(num1, num1, num1));
                     num2 = selection + 3;
                     if (num2 > 21)
                         num2 -= 22;
                     spriteBatch.Draw(image2, new Vector2(300 - Anime, 202f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
-                    if (num2 > Information[0, 1] + 1)
+                    if (num2 > Nombre + 1)
                         spriteBatch.Draw(image3, new Vector2(300 - Anime, 202f), new Color(num1, num1, num1));
                     InfoPerso(selection, spriteBatch, Nombre + 1);
                     break;

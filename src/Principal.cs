@@ -973,6 +973,7 @@ namespace BomberMaze
                                 menu.Chargement(Content);
                             }
                         }
+
                         else if (selection == -1)
                         {
                             menu = new Menu(16);
@@ -1613,7 +1614,7 @@ namespace BomberMaze
         #region Information                
         void LoadInfoPersoEnJeu(Perso perso)
         {
-            menu.Information.Initialize();
+            Array.Clear(menu.Information, 0, menu.Information.Length);
 
             menu.Information[0, 0] = perso.TypePerso;
             menu.Information[1, 0] = perso.SuperPouvoir;

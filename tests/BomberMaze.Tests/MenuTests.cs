@@ -43,6 +43,23 @@ namespace BomberMaze.Tests
         }
 
         [Fact]
+        public void LeStatutDuJoueur2NeMontreQueSesAtouts()
+        {
+            using (var partie = new Partie())
+            {
+                partie.NouvellePartieSolo();
+                partie.Terrain.Mode2Gamer = true;
+                partie.Terrain.perso1.bouclier = true;
+                partie.Terrain.perso2.bouclier = false;
+                partie.Choisir(2, 3);
+                Assert.Equal(26, partie.Menu.type);
+                partie.Choisir(26, 3);
+                Assert.Equal(24, partie.Menu.type);
+                Assert.Equal(0, partie.Menu.Information[5, 0]);
+            }
+        }
+
+        [Fact]
         public void UnSuccesAtteintEstMarqueFait()
         {
             using (var partie = new Partie())
