@@ -189,14 +189,7 @@ namespace BomberMaze.Tests
             {
                 Assert.False(partie.Terrain.global.CinIntro);
                 Assert.False(partie.Terrain.global.CinOpen);
-                partie.Choisir(3, 1);
-                partie.Choisir(9, 1);
-                partie.Choisir(22, 2);
-                partie.Choisir(10, 1);
-                partie.Choisir(12, 1);
-                partie.Choisir(5, 1);
-                partie.Choisir(32, 1);
-                partie.Choisir(15, 1);
+                partie.NouvellePartieSolo(cinematiques: null);
                 Assert.False(partie.Terrain.CinematiqueEncour);
             }
         }
@@ -275,9 +268,7 @@ namespace BomberMaze.Tests
                 Assert.Equal(3, partie.Menu.type);
 
                 // W on the character carousel opens the biography of the highlighted one.
-                partie.Choisir(3, 1);
-                partie.Choisir(9, 1);
-                partie.Choisir(22, 2);
+                partie.VersLeMode();
                 partie.Choisir(10, 1);
                 partie.Choisir(12, 1);
                 partie.Menu.InfoSup = true;

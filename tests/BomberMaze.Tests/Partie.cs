@@ -86,16 +86,28 @@ namespace BomberMaze.Tests
         }
 
         /// <summary>
-        /// A new story game for one player, through the menus: name, difficulty, mode, players,
-        /// character, class and GO; the intro and opening cinematics are off unless asked for.
+        /// From the main menu through name and difficulty to the game mode menu (10).
         /// </summary>
-        public void NouvellePartieSolo(int difficulte = 2, int perso = 1, bool cinematiques = false)
+        public void VersLeMode(int difficulte = 2)
         {
-            Terrain.global.CinIntro = cinematiques;
-            Terrain.global.CinOpen = cinematiques;
             Choisir(3, 1);
             Choisir(9, 1);
             Choisir(22, difficulte);
+        }
+
+        /// <summary>
+        /// A new story game for one player, through the menus: name, difficulty, mode, players,
+        /// character, class and GO. The intro and opening cinematics are set as asked (off by
+        /// default), or left as the profile has them with null.
+        /// </summary>
+        public void NouvellePartieSolo(int difficulte = 2, int perso = 1, bool? cinematiques = false)
+        {
+            if (cinematiques.HasValue)
+            {
+                Terrain.global.CinIntro = cinematiques.Value;
+                Terrain.global.CinOpen = cinematiques.Value;
+            }
+            VersLeMode(difficulte);
             Choisir(10, 1);
             Choisir(12, 1);
             Choisir(5, perso);

@@ -64,9 +64,7 @@ namespace BomberMaze.Tests
             using (var partie = new Partie())
             {
                 partie.Terrain.global.CinIntro = false;
-                partie.Choisir(3, 1);
-                partie.Choisir(9, 1);
-                partie.Choisir(22, 2);
+                partie.VersLeMode();
                 partie.Choisir(10, 1);
                 partie.Choisir(12, 2);
                 Assert.Equal(642, partie.Jeu.GraphicsDevice.PresentationParameters.BackBufferWidth);
@@ -94,9 +92,7 @@ namespace BomberMaze.Tests
             {
                 partie.Terrain.global.MondeMax = 20;
                 partie.Terrain.global.CinIntro = false;
-                partie.Choisir(3, 1);
-                partie.Choisir(9, 1);
-                partie.Choisir(22, 2);
+                partie.VersLeMode();
                 partie.Choisir(10, 1);
                 partie.Choisir(12, 2);
                 partie.Choisir(5, 22);
@@ -117,9 +113,7 @@ namespace BomberMaze.Tests
             using (var partie = new Partie())
             {
                 partie.Terrain.global.MondeMax = 5;
-                partie.Choisir(3, 1);
-                partie.Choisir(9, 1);
-                partie.Choisir(22, 2);
+                partie.VersLeMode();
                 partie.Choisir(10, 2);
                 Assert.Equal(11, partie.Menu.type);
                 partie.Valider(4);
@@ -141,9 +135,7 @@ namespace BomberMaze.Tests
         {
             using (var partie = new Partie())
             {
-                partie.Choisir(3, 1);
-                partie.Choisir(9, 1);
-                partie.Choisir(22, 2);
+                partie.VersLeMode();
                 partie.Choisir(10, 3);
                 Assert.Equal(5, partie.Menu.type);
                 Assert.Equal(642, partie.Jeu.GraphicsDevice.PresentationParameters.BackBufferWidth);
