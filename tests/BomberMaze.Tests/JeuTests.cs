@@ -11,23 +11,12 @@ namespace BomberMaze.Tests
         static int[,] Matrice(Terrain terrain) => Partie.Champ<int[,]>(terrain, "Matrice");
         static Monstre[] Monstres(Terrain terrain) => Partie.Champ<Monstre[]>(terrain, "monstres");
 
-        /// <summary>
-        /// Lets the 240-frame countdown before the player may act run out.
-        /// </summary>
-        static Terrain Pret(Partie partie)
-        {
-            partie.NouvellePartieSolo();
-            while (partie.Terrain.perso1.TempsAvApparition > 0)
-                partie.Terrain.TouchePerso(1);
-            return partie.Terrain;
-        }
-
         [Fact]
         public void UneBombeExploseCasseUnMurEtBlesseUnMonstre()
         {
             using (var partie = new Partie())
             {
-                Terrain terrain = Pret(partie);
+                Terrain terrain = partie.NouvellePartieSoloPrete();
                 Matrice(terrain)[2, 1] = 5;
                 Monstre monstre = Monstres(terrain)[0];
                 monstre.Xpos = 32;
@@ -54,7 +43,7 @@ namespace BomberMaze.Tests
         {
             using (var partie = new Partie())
             {
-                Terrain terrain = Pret(partie);
+                Terrain terrain = partie.NouvellePartieSoloPrete();
                 int puissance = terrain.perso1.puissance;
                 Bonus[] bonus = Partie.Champ<Bonus[]>(terrain, "bonus");
                 bonus[0] = new Bonus(1, 1, 1);
@@ -76,7 +65,7 @@ namespace BomberMaze.Tests
         {
             using (var partie = new Partie())
             {
-                Terrain terrain = Pret(partie);
+                Terrain terrain = partie.NouvellePartieSoloPrete();
                 int xSortie = Partie.Champ<int>(terrain, "Xsortie"), ySortie = Partie.Champ<int>(terrain, "Ysortie");
                 Assert.Equal(6, Matrice(terrain)[xSortie, ySortie]);
 
@@ -100,7 +89,7 @@ namespace BomberMaze.Tests
         {
             using (var partie = new Partie())
             {
-                Terrain terrain = Pret(partie);
+                Terrain terrain = partie.NouvellePartieSoloPrete();
                 Partie.Touches(Keys.R, Keys.T);
                 terrain.TouchePerso(1);
                 Assert.True(terrain.NewLvl);

@@ -217,10 +217,7 @@ namespace BomberMaze.Tests
             using (var partie = new Partie(nouveauProfil: false))
             {
                 Assert.Equal(Keys.J, partie.Terrain.touche0.toucheDROITE);
-                partie.NouvellePartieSolo();
-                Terrain terrain = partie.Terrain;
-                while (terrain.perso1.TempsAvApparition > 0)
-                    terrain.TouchePerso(1);
+                Terrain terrain = partie.NouvellePartieSoloPrete();
                 Partie.Touches(Keys.J);
                 for (int i = 0; i < 10; i++)
                     terrain.TouchePerso(1);

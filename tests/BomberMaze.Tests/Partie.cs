@@ -115,6 +115,17 @@ namespace BomberMaze.Tests
             Choisir(15, 1);
         }
 
+        /// <summary>
+        /// A new solo story game whose 240-frame countdown before the player may act has run out.
+        /// </summary>
+        public Terrain NouvellePartieSoloPrete()
+        {
+            NouvellePartieSolo();
+            while (Terrain.perso1.TempsAvApparition > 0)
+                Terrain.TouchePerso(1);
+            return Terrain;
+        }
+
         public void Dispose()
         {
             Touches();
