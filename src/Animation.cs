@@ -71,9 +71,10 @@ namespace BomberMaze
         {
             // The elapsed ticks give the frame index, which is then split into a column and a row.
             // For example, Type 1 with Temps 80 has 10 elapsed ticks, so frame 2, so x = 288 and y
-            // = 0.
-            int x = (((TempsMax - Temps) / FramePause) % NbrX) * Taille;
-            int y = (((TempsMax - Temps) / FramePause) / NbrX) * Taille;
+            // = 0. At Temps 0 the index would be the frame count, so it stays on the last frame.
+            int frame = Math.Min((TempsMax - Temps) / FramePause, TempsMax / FramePause - 1);
+            int x = (frame % NbrX) * Taille;
+            int y = (frame / NbrX) * Taille;
             return new Rectangle(x, y, Taille, Taille);
         }
         public void Draw(SpriteBatch spriteBatch, int decalageX, int decalageY)

@@ -665,7 +665,7 @@ namespace BomberMaze
         void Eclerement(int valeur)
         {
             if (valeur < 0) valeur = 0;
-            if (valeur > 255) valeur = 244;
+            if (valeur > 255) valeur = 255;
             filtreFont = new Color(valeur, valeur, valeur);
         }
         /// <summary>

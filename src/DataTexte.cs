@@ -102,7 +102,7 @@ namespace BomberMaze
                         pos = 11;
                         temp.NomClasses = new List<string>();
                     }
-                    else if (recep.Length > 3 && recep.Substring(0, 4) == "</1:") pos = 0;
+                    else if (recep.Length > 3 && recep.Substring(0, 4) == "</1:") pos = -1;
                     else if (pos == 0) temp.Special.Add(recep);
                     else if (pos == 1)
                     {

@@ -105,7 +105,7 @@ namespace BomberMaze
                         for (int i = 0; i < CaracAffiche; i++)
                             LigneAff += caracteresSelect1[i].ToString();
                     }
-                    if (CaracAffiche == CaracAfficheMax)
+                    if (CaracAffiche >= CaracAfficheMax)
                     {
                         // Setting LigneAffiche to 1 ends typing; from the next update the hold
                         // countdown of 220 updates runs before the slide down.

@@ -716,7 +716,7 @@ namespace BomberMaze
         {
             _keyboardState = Keyboard.GetState();
             Keys[] pressedKeys = _keyboardState.GetPressedKeys();
-            bool flag = type == 40 && type == 41;
+            bool flag = type == 40 || type == 41;
 
             // This is the slide animation for carousel screens, the only ones where AnimeMax is
             // non-zero. Once started at ±2, Anime grows by 2 per call. When it reaches
@@ -923,7 +923,7 @@ namespace BomberMaze
                     num = 101;
                     break;
                 case 99:
-                    num = 999999;
+                    num = Police.Characters.Count - 1;
                     break;
             }
             // Ordinary menus wrap around: stepping below 1 jumps to num, and stepping past num
@@ -2043,8 +2043,8 @@ namespace BomberMaze
                 case 99:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     spriteBatch.DrawString(Police, selection.ToString(), new Vector2(120f, 100f), Color.Gold);
-                    // This indexes the font's character list with selection. selection starts at 1
-                    // and only 999999 bounds it, so it can go past the end of the list.
+                    // This indexes the font's character list with selection, which Selection keeps
+                    // within the list.
                     spriteBatch.DrawString(Police, Police.Characters[selection].ToString(), new Vector2(120f, 150f), Color.Gold);
                     break;
             }

@@ -281,9 +281,9 @@ namespace BomberMaze
                     menu.Information[2, i] = 0;//nbr joueur
                     menu.Information[3, i] = 1;//score
                     menu.Information[4, i] = 0;  //classe
-                    menu.Information[0, i] = 0;
-                    menu.Information[0, i] = 0;
-                    menu.Information[0, i] = 0;
+                    menu.Information[5, i] = 0;
+                    menu.Information[6, i] = 0;
+                    menu.Information[7, i] = 0;
                 }
                 else//0 monde/1 LVL/2 nbr joueur/3 score/4 classe
                 {
@@ -2548,7 +2548,7 @@ namespace BomberMaze
                     terrain.Boussole(terrain.perso2, spriteBatch);
                 terrain.DrawBonus(spriteBatch);
                 terrain.DrawItemStatic(spriteBatch);
-                terrain.DrawMonstre(spriteBatch, terrain.perso1.MalusDisparition);
+                terrain.DrawMonstre(spriteBatch, terrain.perso2.MalusDisparition);
                 terrain.DrawFlamme(spriteBatch);
 
                 // Both players are drawn on each screen. Each screen draws its own player last, so

@@ -496,7 +496,10 @@ namespace BomberMaze
             if (EvImage[fichmax] == null)
                 CreeEventImage(fichmax, x, y, tempsAff, Type, 0);
             else
-                CreeEventImage(0, x, y, tempsAff, Type, 0);
+            {
+                fichmax = 0;
+                CreeEventImage(fichmax, x, y, tempsAff, Type, 0);
+            }
 
             EvImage[fichmax].nbr = nbr;
         }
@@ -513,7 +516,10 @@ namespace BomberMaze
             if (EvImage[fichmax] == null)
                 CreeEventImage(fichmax, x, y, tempsAff, Type, joueur);
             else
-                CreeEventImage(0, x, y, tempsAff, Type, joueur);
+            {
+                fichmax = 0;
+                CreeEventImage(fichmax, x, y, tempsAff, Type, joueur);
+            }
 
             EvImage[fichmax].nbr = nbr;
         }
@@ -963,7 +969,7 @@ namespace BomberMaze
                     }
                     if (Affichage)
                     {
-                        IconeBonusTemps[pos, joueur] = i;
+                        IconeBonusTemps[pos, joueur] = i + 1;
                         pos++;
                     }
                 }
@@ -974,8 +980,8 @@ namespace BomberMaze
             int nbr = 0;
             for (int i = 0; i < NBRMAXICONEBONUSTEMP; i++)
             {
-                nbr = IconeBonusTemps[i, joueur - 1];
-                if (nbr != 0)
+                nbr = IconeBonusTemps[i, joueur - 1] - 1;
+                if (nbr != -1)
                 {
                     spriteBatch.Draw(ImageBonusTemp, new Vector2(28 * i, 270), new Rectangle(32 * (nbr % 10), 32 * (nbr / 10), 32, 32), Color.White);
                 }
@@ -1953,7 +1959,7 @@ namespace BomberMaze
             for (iMax = 0; (items[iMax] != null) && iMax < NBRMAXITEM - 1; iMax++) ;
 
             //On créer l'item
-            if (iMax == NBRMAXITEM - 1)
+            if (items[iMax] != null)
                 iMax = 0;
             if (actif)
             {
@@ -1978,7 +1984,7 @@ namespace BomberMaze
             for (iMax = 0; (items[iMax] != null) && iMax < NBRMAXITEM - 1; iMax++) ;
 
             //On créer l'item
-            if (iMax == NBRMAXITEM - 1)
+            if (items[iMax] != null)
                 iMax = 0;
             if (actif)
             {
@@ -3318,7 +3324,7 @@ namespace BomberMaze
             int id = 0;
             Type = TypeBonus();
             Score(5, 0);
-            while (bonus[id] != null)
+            while (id < NBRMAXBONUS - 1 && bonus[id] != null)
             {
                 id++;
             }
@@ -3690,7 +3696,7 @@ namespace BomberMaze
                             numBombe = k;
                         k++;
                     }
-                    if (k < 40)
+                    if (bombes[numBombe] == null)
                     {
                         //on determine le temps de vie de la bombe
                         if (perso.MalusBombeTemps == false)
@@ -3703,7 +3709,7 @@ namespace BomberMaze
                         bombes[numBombe] = new Bombe(i, j, temps);
                         if (perso == perso1)
                             bombes[numBombe].joueur = 1;
-                        else
+                        else if (perso == perso2)
                             bombes[numBombe].joueur = 2;
                         Matrice[i, j] = 3;
                         perso.bombeposer++;
@@ -3760,6 +3766,10 @@ namespace BomberMaze
                             Explosion(bombes[k].Xbombe, bombes[k].Ybombe, perso1);
                         else
                             Explosion(bombes[k].Xbombe, bombes[k].Ybombe, perso2);
+                        // A monster clone's bomb (joueur 0) was counted for neither player, so
+                        // player 2 gets back the bomb its explosion took off.
+                        if (bombes[k].joueur == 0)
+                            perso2.bombeposer++;
                         bombes[k] = null;
                     }
                 }
@@ -4538,6 +4548,11 @@ namespace BomberMaze
             }
             else
                 name = "Bomberman";
+            if (perso1 == null)
+            {
+                perso1 = new Perso();
+                perso2 = new Perso();
+            }
             Lvl = -1;
             if (modeDefi)
             {
@@ -4557,11 +4572,6 @@ namespace BomberMaze
             else
                 Monde--;
            
-            if (perso1 == null)
-            {
-                perso1 = new Perso();
-                perso2 = new Perso();
-            }
             perso1.ChargementPerso(Content, name);
             perso2.ChargementPerso(Content, name);
 

@@ -1,3 +1,5 @@
+using System;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -35,6 +37,14 @@ namespace BomberMaze.Tests
                 Assert.Equal(0, Matrice(terrain)[1, 1]);
                 Assert.Equal(0, Matrice(terrain)[2, 1]);
                 Assert.True(monstre.VieReel < vie || monstre.Mort || Monstres(terrain)[0] == null);
+
+                // A monster clone drops its bombs through a Perso of its own: they are counted
+                // for neither player.
+                terrain.PosserBombe(new Perso { Xpos = 32, Ypos = 32, puissance = 2 });
+                for (int i = 0; i < 100; i++)
+                    terrain.UpdateBombe();
+                Assert.Equal(0, Matrice(terrain)[1, 1]);
+                Assert.Equal(0, terrain.perso2.bombeposer);
             }
         }
 
@@ -57,6 +67,11 @@ namespace BomberMaze.Tests
                 Partie.Touches();
                 Assert.Equal(30 - terrain.CoutCristaux(terrain.perso1.TypePerso), terrain.perso1.SuperPouvoir);
                 Assert.Equal(90, terrain.TempsCercle);
+
+                // Its 18-frame animation ends on its last frame, the third of the fourth row.
+                Animation anime = Array.Find(Partie.Champ<Animation[]>(terrain, "Animes"), a => a != null);
+                anime.Temps = 0;
+                Assert.Equal(new Rectangle(288, 432, 144, 144), (Rectangle)Partie.Appel(anime, "ZoneAnimation"));
             }
         }
 

@@ -1,3 +1,4 @@
+using System.IO;
 using Microsoft.Xna.Framework;
 using Xunit;
 
@@ -21,6 +22,22 @@ namespace BomberMaze.Tests
                 Assert.Equal("Moine", texte.LigneTexte(3, 0));
                 Global.Langue = 2;
                 Assert.Equal("Monk", texte.LigneTexte(3, 0));
+
+                // A line between a closed section and the next header belongs to no section.
+                string fichier = Path.Combine("Textes", "LangueXX.txt");
+                File.WriteAllLines(fichier, new[] { "<1:Nom Perso>", "Moine", "</1:Nom Perso>", "", "<1:Special>", "Oui" });
+                try
+                {
+                    DataTexte.GetTexte("XX");
+                    TexteJeu xx = DataTexte.Datas.Find(t => t.Langue == "XX");
+                    Assert.Equal(new[] { "Moine" }, xx.NomPerso);
+                    Assert.Equal(new[] { "Oui" }, xx.Special);
+                }
+                finally
+                {
+                    File.Delete(fichier);
+                    DataTexte.Datas.RemoveAll(t => t.Langue == "XX");
+                }
 
                 // An empty dialogue line would never finish typing: every one the cinematics ask
                 // for holds text, in both languages.
