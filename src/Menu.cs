@@ -778,9 +778,10 @@ namespace BomberMaze
                     if (selection > Information[0, 1] + 2L && type == 5 || selection > Information[0, 1] + 1L && type == 11 || selection > Information[0, 1] + 2L && type == 32)
                         selectionner = false;
                 }
-                // W or the X button sets both flags. The caller gets a selection event and can
-                // tell from InfoSup that it was the info request rather than Enter.
-                if ((_keyboardState.IsKeyDown(Keys.W) || GamePad.GetState(PlayerIndex.One).Buttons.X == ButtonState.Pressed) && temps == 0)
+                // On the character screens (5, 18, 19), W or the X button sets both flags. The
+                // caller gets a selection event and can tell from InfoSup that it was the info
+                // request rather than Enter.
+                if ((_keyboardState.IsKeyDown(Keys.W) || GamePad.GetState(PlayerIndex.One).Buttons.X == ButtonState.Pressed) && temps == 0 && (type == 5 || type == 18 || type == 19))
                 {
                     InfoSup = true;
                     selectionner = true;

@@ -2298,10 +2298,10 @@ namespace BomberMaze
                                 terrain.perso2.UpdatePerso();//Detonateur, abilité spécial
                                 terrain.UpdateDestruction(terrain.perso2);
                                 terrain.UpdateBonus(terrain.perso2);
-                                // Player 2's score is overwritten with player 1's each frame, so
-                                // the duo shares one score.
-                                terrain.perso2.score = terrain.perso1.score;
                             }
+                            // Player 2's score is overwritten with player 1's each frame, so
+                            // the duo shares one score, even once player 2 is out.
+                            terrain.perso2.score = terrain.perso1.score;
                         }
                         #endregion
 

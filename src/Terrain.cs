@@ -4637,7 +4637,7 @@ namespace BomberMaze
             if (modeDefi)
             {
                 Lvl = rnd.Next(4);
-                Monde = rnd.Next(global.MondeMax + 1);
+                Monde = rnd.Next(Math.Min(global.MondeMax, 19) + 1);
                 perso1.InitalisationBonus(global.LVL);
                 perso2.InitalisationBonus(global.LVL);
                 if (perso1.vie == 1)

@@ -96,6 +96,14 @@ namespace BomberMaze.Tests
                 Assert.True(terrain.NewLvl);
                 partie.Images(1);
                 Assert.Equal(1, partie.Menu.type);
+
+                // W, the bomb key, still held as the level-end menu opens confirms nothing there.
+                Partie.Touches(Keys.W);
+                partie.Images(40);
+                Partie.Touches();
+                Assert.Equal(1, partie.Menu.type);
+                Assert.Equal(0, terrain.Lvl);
+                Assert.Null(terrain.sauvegarde1[0]);
             }
         }
 

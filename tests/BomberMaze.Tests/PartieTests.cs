@@ -64,6 +64,7 @@ namespace BomberMaze.Tests
             using (var partie = new Partie())
             {
                 partie.Terrain.global.CinIntro = false;
+                partie.Terrain.global.CinOpen = false;
                 partie.VersLeMode();
                 partie.Choisir(10, 1);
                 partie.Choisir(12, 2);
@@ -82,6 +83,12 @@ namespace BomberMaze.Tests
                 Assert.Equal(new Point(32, 32), new Point(terrain.perso1.Xpos, terrain.perso1.Ypos));
                 Assert.Equal(new Point(19 * 32, 19 * 32), new Point(terrain.perso2.Xpos, terrain.perso2.Ypos));
                 partie.Images(2);
+
+                // The duo shares one score, even once player 2 is out, so its save is kept.
+                terrain.perso2.Mort = true;
+                terrain.perso1.score = 500;
+                partie.Images(1);
+                Assert.Equal(500, terrain.perso2.score);
             }
         }
 
@@ -135,6 +142,7 @@ namespace BomberMaze.Tests
         {
             using (var partie = new Partie())
             {
+                partie.Terrain.global.MondeMax = 20;
                 partie.VersLeMode();
                 partie.Choisir(10, 3);
                 Assert.Equal(5, partie.Menu.type);
@@ -150,6 +158,14 @@ namespace BomberMaze.Tests
                 Assert.StartsWith("Lvl/ModeDefi/LvlD", Carte(terrain));
                 Assert.Equal(0, terrain.MonstreEnVie);
                 Assert.False(terrain.CinematiqueEncour);
+
+                // With every world done, each arena still takes one of the twenty worlds' tiles.
+                for (int i = 0; i < 100; i++)
+                {
+                    terrain.NouveauNiveau();
+                    Assert.InRange(terrain.Monde, 0, 19);
+                    Assert.False(terrain.perso1.Mort);
+                }
             }
         }
     }
