@@ -697,10 +697,11 @@ namespace BomberMaze
                     }
                     else
                     {
+                        // menuAvent is 5 only on player 2's screen.
+                        JoueurInfo = menuAvent == 5 ? 2 : 1;
                         menuAvent = 5;
                         menu = new Menu(28);
                         menu.joueur = 1;
-                        JoueurInfo = 1;
                         menu.Nombre = selection - 1;
                         selectionAvent = menu.Nombre;
                     }
@@ -915,6 +916,7 @@ namespace BomberMaze
                     if (selection == -1)
                     {
                         MenuOn = true;
+                        menuAvent = 5;
                         menu = new Menu(32);
                         menu.joueur = 1;
                         JoueurInfo = 1;
@@ -1280,6 +1282,7 @@ namespace BomberMaze
                         else
                         {
                             MenuOn = true;
+                            menuAvent = 3;
                             menu = new Menu(5);
                             menu.joueur = 1;
                             JoueurInfo = 1;

@@ -93,6 +93,44 @@ namespace BomberMaze.Tests
         }
 
         [Fact]
+        public void ADeuxLesRetoursEnArriereGardentLesChoixDeChaqueJoueur()
+        {
+            using (var partie = new Partie())
+            {
+                Terrain terrain = partie.Terrain;
+                partie.VersLeMode();
+                partie.Choisir(10, 1);
+                partie.Choisir(12, 2);
+                partie.Choisir(5, 1);
+
+                // W on player 2's screen opens the biography, and Escape comes back to player 2.
+                Partie.Touches(Keys.W);
+                partie.Images(20);
+                Partie.Touches(Keys.Escape);
+                partie.Images(20);
+                Partie.Touches();
+                Assert.Equal(new Point(5, 2), new Point(partie.Menu.type, partie.Menu.joueur));
+                partie.Choisir(5, 3);
+                Assert.Equal(new Point(0, 2), new Point(terrain.perso1.TypePerso, terrain.perso2.TypePerso));
+
+                // Escape from GO goes back to player 1's class, then to player 2's.
+                partie.Choisir(32, 1);
+                partie.Choisir(32, 1);
+                partie.Choisir(15, -1);
+                partie.Choisir(32, 2);
+                Assert.Equal(new Point(32, 2), new Point(partie.Menu.type, partie.Menu.joueur));
+                Assert.Equal(1, terrain.perso1.Classe);
+
+                // Escape from player 1's class goes back to player 1's character.
+                partie.Choisir(32, -1);
+                partie.Choisir(32, -1);
+                partie.Choisir(5, 4);
+                Assert.Equal(new Point(5, 2), new Point(partie.Menu.type, partie.Menu.joueur));
+                Assert.Equal(new Point(3, 2), new Point(terrain.perso1.TypePerso, terrain.perso2.TypePerso));
+            }
+        }
+
+        [Fact]
         public void ADeuxSurLeDernierPersonnageLeJoueur2PrendLePremier()
         {
             using (var partie = new Partie())
