@@ -1087,6 +1087,7 @@ namespace BomberMaze
                     else
                     {
                         terrain.perso1.Difficultes = selection;
+                        terrain.perso2.Difficultes = selection;
                         terrain.modeDefi = false;
                         terrain.modFun = false;
 

@@ -65,7 +65,7 @@ namespace BomberMaze.Tests
             {
                 partie.Terrain.global.CinIntro = false;
                 partie.Terrain.global.CinOpen = false;
-                partie.VersLeMode();
+                partie.VersLeMode(difficulte: 3);
                 partie.Choisir(10, 1);
                 partie.Choisir(12, 2);
                 Assert.Equal(642, partie.Jeu.GraphicsDevice.PresentationParameters.BackBufferWidth);
@@ -82,6 +82,8 @@ namespace BomberMaze.Tests
                 Assert.Equal(new Point(0, 1), new Point(terrain.perso1.TypePerso, terrain.perso2.TypePerso));
                 Assert.Equal(new Point(32, 32), new Point(terrain.perso1.Xpos, terrain.perso1.Ypos));
                 Assert.Equal(new Point(19 * 32, 19 * 32), new Point(terrain.perso2.Xpos, terrain.perso2.Ypos));
+                // On Easy both players start with 4 + 2 lives.
+                Assert.Equal(new Point(6, 6), new Point(terrain.perso1.vie, terrain.perso2.vie));
                 partie.Images(2);
 
                 // The duo shares one score, even once player 2 is out, so its save is kept.
