@@ -61,7 +61,7 @@ namespace BomberMaze
             // The second index of Information only goes from 0 to 5. Screens that read
             // Information[r, selection - 1] therefore depend on selection staying at 6 or below.
             Information = new long[20, 6];
-            ListeScuces = new long[60];
+            ListeScuces = new long[Principal.NBRMAXSUCCES];
             
             this.type = type;
             // The first 30 calls of ToucheMenu ignore input, so a key still held from the previous
@@ -81,12 +81,11 @@ namespace BomberMaze
             // AnimeMax is reset here, so only screens that set it below (the carousels and the
             // achievement list) animate their scrolling.
             AnimeMax = 0;
-            int num = 0;
-            string str = "";
+            string langue = "";
             if (Global.Langue == 1)
-                str = "FR";
+                langue = "FR";
             else
-                str = "EN";
+                langue = "EN";
             Police = Content.Load<SpriteFont>("Global/Info");
             PoliceTitre = Content.Load<SpriteFont>("Menu/PoliceTitre");
             switch (type)
@@ -94,29 +93,29 @@ namespace BomberMaze
                 case 1:
                     selection = 2;
                     image1 = Content.Load<Texture2D>("Menu/CMPetit");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Next");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Save");
-                    image4 = Content.Load<Texture2D>("Menu/" + str + "/Principal/Exit");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Next");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Save");
+                    image4 = Content.Load<Texture2D>("Menu/" + langue + "/Principal/Exit");
                     break;
                 case 2:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMPetit");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Reprendre");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Principal/Succes");
-                    image4 = Content.Load<Texture2D>("Menu/" + str + "/Info/Status");
-                    image5 = Content.Load<Texture2D>("Menu/" + str + "/Principal/Config");
-                    image6 = Content.Load<Texture2D>("Menu/" + str + "/Principal/Exit");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Reprendre");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Principal/Succes");
+                    image4 = Content.Load<Texture2D>("Menu/" + langue + "/Info/Status");
+                    image5 = Content.Load<Texture2D>("Menu/" + langue + "/Principal/Config");
+                    image6 = Content.Load<Texture2D>("Menu/" + langue + "/Principal/Exit");
                     break;
                 case 3:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Principal/NewGame");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Principal/Load");
-                    image4 = Content.Load<Texture2D>("Menu/" + str + "/Principal/scoreLoad");
-                    image5 = Content.Load<Texture2D>("Menu/" + str + "/Principal/Config");
-                    image6 = Content.Load<Texture2D>("Menu/" + str + "/Principal/Succes");
-                    image7 = Content.Load<Texture2D>("Menu/" + str + "/Principal/Credit");
-                    image8 = Content.Load<Texture2D>("Menu/" + str + "/Principal/Exit");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Principal/NewGame");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Principal/Load");
+                    image4 = Content.Load<Texture2D>("Menu/" + langue + "/Principal/scoreLoad");
+                    image5 = Content.Load<Texture2D>("Menu/" + langue + "/Principal/Config");
+                    image6 = Content.Load<Texture2D>("Menu/" + langue + "/Principal/Succes");
+                    image7 = Content.Load<Texture2D>("Menu/" + langue + "/Principal/Credit");
+                    image8 = Content.Load<Texture2D>("Menu/" + langue + "/Principal/Exit");
                     break;
                 case 4:
                     selection = 1;
@@ -139,25 +138,25 @@ namespace BomberMaze
                 case 7:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Parties/Partie1");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Parties/Partie2");
-                    image4 = Content.Load<Texture2D>("Menu/" + str + "/Parties/Partie3");
-                    image5 = Content.Load<Texture2D>("Menu/" + str + "/Parties/Partie4");
-                    image6 = Content.Load<Texture2D>("Menu/" + str + "/Parties/Partie5");
-                    image7 = Content.Load<Texture2D>("Menu/" + str + "/Parties/Partie6");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Parties/Partie1");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Parties/Partie2");
+                    image4 = Content.Load<Texture2D>("Menu/" + langue + "/Parties/Partie3");
+                    image5 = Content.Load<Texture2D>("Menu/" + langue + "/Parties/Partie4");
+                    image6 = Content.Load<Texture2D>("Menu/" + langue + "/Parties/Partie5");
+                    image7 = Content.Load<Texture2D>("Menu/" + langue + "/Parties/Partie6");
                     image8 = Content.Load<Texture2D>("Global/Perso");
                     break;
                 case 8:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Touches/HAUT");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Touches/BAS");
-                    image4 = Content.Load<Texture2D>("Menu/" + str + "/Touches/GAUCHE");
-                    image5 = Content.Load<Texture2D>("Menu/" + str + "/Touches/DROITE");
-                    image6 = Content.Load<Texture2D>("Menu/" + str + "/Touches/BOMBE");
-                    image7 = Content.Load<Texture2D>("Menu/" + str + "/Touches/DETONATEUR");
-                    image8 = Content.Load<Texture2D>("Menu/" + str + "/Touches/POUVOIR");
-                    image9 = Content.Load<Texture2D>("Menu/" + str + "/Touches/PAUSE");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/HAUT");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/BAS");
+                    image4 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/GAUCHE");
+                    image5 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/DROITE");
+                    image6 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/BOMBE");
+                    image7 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/DETONATEUR");
+                    image8 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/POUVOIR");
+                    image9 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/PAUSE");
                     break;
                 case 9:
                     selection = 1;
@@ -166,64 +165,63 @@ namespace BomberMaze
                 case 10:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Mode/ModeStory");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Mode/ModeLibre");
-                    image4 = Content.Load<Texture2D>("Menu/" + str + "/Mode/ModeDefi");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Mode/ModeStory");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Mode/ModeLibre");
+                    image4 = Content.Load<Texture2D>("Menu/" + langue + "/Mode/ModeDefi");
                     break;
                 case 11:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Touches/GAUCHE");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Touches/DROITE");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/GAUCHE");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/DROITE");
                     image4 = Content.Load<Texture2D>("Global/Sol");
                     image5 = Content.Load<Texture2D>("Menu/Lock");
                     break;
                 case 12:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/1Joueur");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/2Joueur");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/1Joueur");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/2Joueur");
                     break;
                 case 13:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Touches/HAUT");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Touches/BAS");
-                    image4 = Content.Load<Texture2D>("Menu/" + str + "/Touches/GAUCHE");
-                    image5 = Content.Load<Texture2D>("Menu/" + str + "/Touches/DROITE");
-                    image6 = Content.Load<Texture2D>("Menu/" + str + "/Touches/BOMBE");
-                    image7 = Content.Load<Texture2D>("Menu/" + str + "/Touches/DETONATEUR");
-                    image8 = Content.Load<Texture2D>("Menu/" + str + "/Touches/POUVOIR");
-                    image9 = Content.Load<Texture2D>("Menu/" + str + "/Touches/PAUSE");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/HAUT");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/BAS");
+                    image4 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/GAUCHE");
+                    image5 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/DROITE");
+                    image6 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/BOMBE");
+                    image7 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/DETONATEUR");
+                    image8 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/POUVOIR");
+                    image9 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/PAUSE");
                     break;
                 case 14:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Options/Affichage");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Options/Touche");
-                    image4 = Content.Load<Texture2D>("Menu/" + str + "/Options/Audio");
-                    image5 = Content.Load<Texture2D>("Menu/" + str + "/Options/Profil");
-                    image6 = Content.Load<Texture2D>("Menu/" + str + "/Options/Cinematique");
-                    image7 = Content.Load<Texture2D>("Menu/" + str + "/Principal/Exit");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Options/Affichage");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Options/Touche");
+                    image4 = Content.Load<Texture2D>("Menu/" + langue + "/Options/Audio");
+                    image5 = Content.Load<Texture2D>("Menu/" + langue + "/Options/Profil");
+                    image6 = Content.Load<Texture2D>("Menu/" + langue + "/Options/Cinematique");
+                    image7 = Content.Load<Texture2D>("Menu/" + langue + "/Principal/Exit");
                     break;
                 case 15:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
                     image2 = Content.Load<Texture2D>("Global/Perso");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/GO");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/GO");
                     break;
                 case 16:
                     selection = 1;
                     // This reads Information[0, 0], so the caller must fill Information before
                     // calling Chargement for this screen. With the fresh all-zero array, Nombre
                     // would be 1.
-                    num = (int)Information[0, 0] + 1;
+                    Nombre = (int)Information[0, 0] + 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
                     image2 = Content.Load<Texture2D>("Global/Perso");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Next");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Next");
                     image4 = Content.Load<Texture2D>("Global/Sol");
-                    image5 = Content.Load<Texture2D>("Menu/" + str + "/ChangePerso");
-                    Nombre = num;
+                    image5 = Content.Load<Texture2D>("Menu/" + langue + "/ChangePerso");
                     break;
                 case 17:
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
@@ -254,9 +252,9 @@ namespace BomberMaze
                 case 22:
                     selection = 2;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Difficultes/Difficile");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Difficultes/Normal");
-                    image4 = Content.Load<Texture2D>("Menu/" + str + "/Difficultes/Facile");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Difficultes/Difficile");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Difficultes/Normal");
+                    image4 = Content.Load<Texture2D>("Menu/" + langue + "/Difficultes/Facile");
                     break;
                 case 23:
                 case 24:
@@ -270,17 +268,17 @@ namespace BomberMaze
                 case 25:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Info/Monde");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Info/Joueur1");
-                    image4 = Content.Load<Texture2D>("Menu/" + str + "/Retour");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Info/Monde");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Info/Joueur1");
+                    image4 = Content.Load<Texture2D>("Menu/" + langue + "/Retour");
                     break;
                 case 26:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Info/Monde");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Info/Joueur1");
-                    image4 = Content.Load<Texture2D>("Menu/" + str + "/Info/Joueur2");
-                    image5 = Content.Load<Texture2D>("Menu/" + str + "/Retour");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Info/Monde");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Info/Joueur1");
+                    image4 = Content.Load<Texture2D>("Menu/" + langue + "/Info/Joueur2");
+                    image5 = Content.Load<Texture2D>("Menu/" + langue + "/Retour");
                     break;
                 case 27:
                     selection = 1;
@@ -299,21 +297,21 @@ namespace BomberMaze
                 case 29:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Touches/HAUT");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Touches/BAS");
-                    image4 = Content.Load<Texture2D>("Menu/" + str + "/Touches/GAUCHE");
-                    image5 = Content.Load<Texture2D>("Menu/" + str + "/Touches/DROITE");
-                    image6 = Content.Load<Texture2D>("Menu/" + str + "/Touches/BOMBE");
-                    image7 = Content.Load<Texture2D>("Menu/" + str + "/Touches/DETONATEUR");
-                    image8 = Content.Load<Texture2D>("Menu/" + str + "/Touches/POUVOIR");
-                    image9 = Content.Load<Texture2D>("Menu/" + str + "/Touches/PAUSE");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/HAUT");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/BAS");
+                    image4 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/GAUCHE");
+                    image5 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/DROITE");
+                    image6 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/BOMBE");
+                    image7 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/DETONATEUR");
+                    image8 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/POUVOIR");
+                    image9 = Content.Load<Texture2D>("Menu/" + langue + "/Touches/PAUSE");
                     break;
                 case 30:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Options/Touche1");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Options/Touche2");
-                    image4 = Content.Load<Texture2D>("Menu/" + str + "/Retour");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Options/Touche1");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Options/Touche2");
+                    image4 = Content.Load<Texture2D>("Menu/" + langue + "/Retour");
                     break;
                 case 31:
                     // The starting highlight follows the current language, so the active one is
@@ -334,47 +332,47 @@ namespace BomberMaze
                 case 33:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Options/Langue");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Options/PlainEcran");
-                    image4 = Content.Load<Texture2D>("Menu/" + str + "/Options/Animation");
-                    image5 = Content.Load<Texture2D>("Menu/" + str + "/Options/SuccesDebloque");
-                    image6 = Content.Load<Texture2D>("Menu/" + str + "/Options/AffNbrMonde");
-                    image7 = Content.Load<Texture2D>("Menu/" + str + "/Options/NomPouvoir");
-                    image8 = Content.Load<Texture2D>("Menu/" + str + "/Options/NomBonus");
-                    image9 = Content.Load<Texture2D>("Menu/" + str + "/Options/FPS");
-                    image10 = Content.Load<Texture2D>("Menu/" + str + "/Retour");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Options/Langue");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Options/PlainEcran");
+                    image4 = Content.Load<Texture2D>("Menu/" + langue + "/Options/Animation");
+                    image5 = Content.Load<Texture2D>("Menu/" + langue + "/Options/SuccesDebloque");
+                    image6 = Content.Load<Texture2D>("Menu/" + langue + "/Options/AffNbrMonde");
+                    image7 = Content.Load<Texture2D>("Menu/" + langue + "/Options/NomPouvoir");
+                    image8 = Content.Load<Texture2D>("Menu/" + langue + "/Options/NomBonus");
+                    image9 = Content.Load<Texture2D>("Menu/" + langue + "/Options/FPS");
+                    image10 = Content.Load<Texture2D>("Menu/" + langue + "/Retour");
                     break;
                 case 34:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Options/Touche1Joueur");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Options/Touche2Joueurs");
-                    image4 = Content.Load<Texture2D>("Menu/" + str + "/Retour");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Options/Touche1Joueur");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Options/Touche2Joueurs");
+                    image4 = Content.Load<Texture2D>("Menu/" + langue + "/Retour");
                     break;
                 case 35:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Options/Musique");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Options/VolumeMuz");
-                    image4 = Content.Load<Texture2D>("Menu/" + str + "/Options/EffetSon");
-                    image5 = Content.Load<Texture2D>("Menu/" + str + "/Options/VolumeMuz");
-                    image6 = Content.Load<Texture2D>("Menu/" + str + "/Retour");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Options/Musique");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Options/VolumeMuz");
+                    image4 = Content.Load<Texture2D>("Menu/" + langue + "/Options/EffetSon");
+                    image5 = Content.Load<Texture2D>("Menu/" + langue + "/Options/VolumeMuz");
+                    image6 = Content.Load<Texture2D>("Menu/" + langue + "/Retour");
                     break;
                 case 36:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Options/Information");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Options/SupprProfil");
-                    image4 = Content.Load<Texture2D>("Menu/" + str + "/Retour");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Options/Information");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Options/SupprProfil");
+                    image4 = Content.Load<Texture2D>("Menu/" + langue + "/Retour");
                     break;
                 case 37:
                     selection = 1;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Options/CinIntro");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Options/CinOpening");
-                    image4 = Content.Load<Texture2D>("Menu/" + str + "/Options/CinMonde");
-                    image5 = Content.Load<Texture2D>("Menu/" + str + "/Options/CinFin");
-                    image6 = Content.Load<Texture2D>("Menu/" + str + "/Retour");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Options/CinIntro");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Options/CinOpening");
+                    image4 = Content.Load<Texture2D>("Menu/" + langue + "/Options/CinMonde");
+                    image5 = Content.Load<Texture2D>("Menu/" + langue + "/Options/CinFin");
+                    image6 = Content.Load<Texture2D>("Menu/" + langue + "/Retour");
                     break;
                 case 38:
                     selection = 1;
@@ -388,8 +386,8 @@ namespace BomberMaze
                 case 39:
                     selection = 2;
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
-                    image2 = Content.Load<Texture2D>("Menu/" + str + "/Options/SupprProfil");
-                    image3 = Content.Load<Texture2D>("Menu/" + str + "/Retour");
+                    image2 = Content.Load<Texture2D>("Menu/" + langue + "/Options/SupprProfil");
+                    image3 = Content.Load<Texture2D>("Menu/" + langue + "/Retour");
                     break;
                 case 40:
                     image1 = Content.Load<Texture2D>("Menu/CMGrand");
@@ -412,22 +410,19 @@ namespace BomberMaze
         /// </summary>
         private void AffTitre(SpriteBatch spriteBatch)
         {
-            string text1 = "";
-            string text2 = "";
-            string text3 = "";
-            text1 = dataTexte.LigneTexte(1, type, 1);
-            text2 = dataTexte.LigneTexte(1, type, 2);
+            string ligne1 = dataTexte.LigneTexte(1, type, 1);
+            string ligne2 = dataTexte.LigneTexte(1, type, 2);
             // The achievement screen fills its second title line with the completed count out of
             // 60.
             if (type == 21)
-                text2 = dataTexte.LigneTexte(1, type, 2, Nombre.ToString() + "/" + 60.ToString());
-            text3 = dataTexte.LigneTexte(1, type, 3);
-            Vector2 vector2 = PoliceTitre.MeasureString(text1);
-            spriteBatch.DrawString(PoliceTitre, text1, new Vector2(160f - vector2.X / 2f, 20f), Color.Gold);
-            vector2 = PoliceTitre.MeasureString(text2);
-            spriteBatch.DrawString(PoliceTitre, text2, new Vector2(160f - vector2.X / 2f, 60f), Color.Gold);
-            vector2 = PoliceTitre.MeasureString(text3);
-            spriteBatch.DrawString(PoliceTitre, text3, new Vector2(160f - vector2.X / 2f, 100f), Color.Gold);
+                ligne2 = dataTexte.LigneTexte(1, type, 2, Nombre.ToString() + "/" + Principal.NBRMAXSUCCES.ToString());
+            string ligne3 = dataTexte.LigneTexte(1, type, 3);
+            Vector2 taille = PoliceTitre.MeasureString(ligne1);
+            spriteBatch.DrawString(PoliceTitre, ligne1, new Vector2(160f - taille.X / 2f, 20f), Color.Gold);
+            taille = PoliceTitre.MeasureString(ligne2);
+            spriteBatch.DrawString(PoliceTitre, ligne2, new Vector2(160f - taille.X / 2f, 60f), Color.Gold);
+            taille = PoliceTitre.MeasureString(ligne3);
+            spriteBatch.DrawString(PoliceTitre, ligne3, new Vector2(160f - taille.X / 2f, 100f), Color.Gold);
         }
         /// <summary>
         /// This draws a 32x32 cell from the bonus sheet at column Xbonus and row Ybonus. For the
@@ -437,9 +432,9 @@ namespace BomberMaze
         /// </summary>
         private void AffBonus(int x, int y, int Xbonus, int Ybonus, int animation, SpriteBatch spriteBatch)
         {
-            spriteBatch.Draw(image5, new Vector2(x, y), new Rectangle?(new Rectangle(Xbonus * 32, Ybonus * 32, 32, 32)), Color.White);
+            spriteBatch.Draw(image5, new Vector2(x, y), new Rectangle(Xbonus * 32, Ybonus * 32, 32, 32), Color.White);
             if (Animation % 150 < 48)
-                spriteBatch.Draw(image7, new Vector2(x, y), new Rectangle?(new Rectangle(32 + (Animation % 150) / 2 * 32, 0, 32, 32)), Color.White);
+                spriteBatch.Draw(image7, new Vector2(x, y), new Rectangle(32 + (Animation % 150) / 2 * 32, 0, 32, 32), Color.White);
         }
         /// <summary>
         /// This is the shared layout for the key-binding screens: four rows on the left and four on
@@ -448,13 +443,13 @@ namespace BomberMaze
         /// </summary>
         private void AffTouches(Color couleurG, int couleur, SpriteBatch spriteBatch)
         {
-            Color color = new Color(150, 110, 0, 255);
+            Color couleurGSombre = new Color(150, 110, 0, 255);
             spriteBatch.Draw(image1, new Vector2(0.0f, 0.0f), Color.White);
             couleurG = Color.Gold;
             couleur = 255;
             if (selection != 1)
             {
-                couleurG = color;
+                couleurG = couleurGSombre;
                 couleur = 125;
             }
             spriteBatch.Draw(image2, new Vector2(20f, 150f), new Color(couleur, couleur, couleur));
@@ -463,7 +458,7 @@ namespace BomberMaze
             couleur = 255;
             if (selection != 2)
             {
-                couleurG = color;
+                couleurG = couleurGSombre;
                 couleur = 125;
             }
             spriteBatch.Draw(image3, new Vector2(20f, 180f), new Color(couleur, couleur, couleur));
@@ -472,7 +467,7 @@ namespace BomberMaze
             couleur = 255;
             if (selection != 3)
             {
-                couleurG = color;
+                couleurG = couleurGSombre;
                 couleur = 125;
             }
             spriteBatch.Draw(image4, new Vector2(20f, 210f), new Color(couleur, couleur, couleur));
@@ -481,7 +476,7 @@ namespace BomberMaze
             couleur = 255;
             if (selection != 4)
             {
-                couleurG = color;
+                couleurG = couleurGSombre;
                 couleur = 125;
             }
             spriteBatch.Draw(image5, new Vector2(20f, 240f), new Color(couleur, couleur, couleur));
@@ -490,7 +485,7 @@ namespace BomberMaze
             couleur = 255;
             if (selection != 5)
             {
-                couleurG = color;
+                couleurG = couleurGSombre;
                 couleur = 125;
             }
             spriteBatch.Draw(image6, new Vector2(170f, 150f), new Color(couleur, couleur, couleur));
@@ -499,7 +494,7 @@ namespace BomberMaze
             couleur = 255;
             if (selection != 6)
             {
-                couleurG = color;
+                couleurG = couleurGSombre;
                 couleur = 125;
             }
             spriteBatch.Draw(image7, new Vector2(165f, 180f), new Color(couleur, couleur, couleur));
@@ -508,7 +503,7 @@ namespace BomberMaze
             couleur = 255;
             if (selection != 7)
             {
-                couleurG = color;
+                couleurG = couleurGSombre;
                 couleur = 125;
             }
             spriteBatch.Draw(image8, new Vector2(170f, 210f), new Color(couleur, couleur, couleur));
@@ -517,7 +512,7 @@ namespace BomberMaze
             couleur = 255;
             if (selection != 8)
             {
-                couleurG = color;
+                couleurG = couleurGSombre;
                 couleur = 125;
             }
             spriteBatch.Draw(image9, new Vector2(170f, 240f), new Color(couleur, couleur, couleur));
@@ -526,14 +521,14 @@ namespace BomberMaze
         private string AffTempsJeu(int nbr)
         {
             string str = "";
-            int num = (nbr / 3600) / 60 % 60;
-            str += num.ToString();
+            int valeur = (nbr / 3600) / 60 % 60;
+            str += valeur.ToString();
             str += "'";
-            num = (nbr / 3600) % 60;
-            str += num.ToString();
+            valeur = (nbr / 3600) % 60;
+            str += valeur.ToString();
             str += "\"";
-            num = (nbr / 60) % 60;
-            str += num.ToString();
+            valeur = (nbr / 60) % 60;
+            str += valeur.ToString();
             return str;
         }
         /// <summary>
@@ -542,9 +537,9 @@ namespace BomberMaze
         /// </summary>
         private void PortraitPerso(int x, int y, int id, SpriteBatch spriteBatch, Texture2D imagePortrait)
         {
-            int num1 = id % 10;
-            int num2 = id / 10;
-            spriteBatch.Draw(imagePortrait, new Vector2(x, y), new Rectangle?(new Rectangle(80 * num1, 80 * num2, 80, 80)), Color.White);
+            int colonne = id % 10;
+            int ligne = id / 10;
+            spriteBatch.Draw(imagePortrait, new Vector2(x, y), new Rectangle(80 * colonne, 80 * ligne, 80, 80), Color.White);
         }
         /// <summary>
         /// The six description lines for character Nombre come from text block 2, which is 1-based,
@@ -552,19 +547,19 @@ namespace BomberMaze
         /// </summary>
         private void BiblioPerso(SpriteBatch spriteBatch)
         {
-            string text1 = dataTexte.LigneTexte(2, Nombre + 1, 1);
-            string text2 = dataTexte.LigneTexte(2, Nombre + 1, 2);
-            string text3 = dataTexte.LigneTexte(2, Nombre + 1, 3);
-            string text4 = dataTexte.LigneTexte(2, Nombre + 1, 4);
-            string text5 = dataTexte.LigneTexte(2, Nombre + 1, 5);
-            string text6 = dataTexte.LigneTexte(2, Nombre + 1, 6);
+            string ligne1 = dataTexte.LigneTexte(2, Nombre + 1, 1);
+            string ligne2 = dataTexte.LigneTexte(2, Nombre + 1, 2);
+            string ligne3 = dataTexte.LigneTexte(2, Nombre + 1, 3);
+            string ligne4 = dataTexte.LigneTexte(2, Nombre + 1, 4);
+            string ligne5 = dataTexte.LigneTexte(2, Nombre + 1, 5);
+            string ligne6 = dataTexte.LigneTexte(2, Nombre + 1, 6);
 
-            spriteBatch.DrawString(Police, text1, new Vector2(15f, 220f), Color.Gold);
-            spriteBatch.DrawString(Police, text2, new Vector2(15f, 245f), Color.Gold);
-            spriteBatch.DrawString(Police, text3, new Vector2(15f, 270f), Color.Gold);
-            spriteBatch.DrawString(Police, text4, new Vector2(15f, 295f), Color.Gold);
-            spriteBatch.DrawString(Police, text5, new Vector2(15f, 320f), Color.Gold);
-            spriteBatch.DrawString(Police, text6, new Vector2(15f, 345f), Color.Gold);
+            spriteBatch.DrawString(Police, ligne1, new Vector2(15f, 220f), Color.Gold);
+            spriteBatch.DrawString(Police, ligne2, new Vector2(15f, 245f), Color.Gold);
+            spriteBatch.DrawString(Police, ligne3, new Vector2(15f, 270f), Color.Gold);
+            spriteBatch.DrawString(Police, ligne4, new Vector2(15f, 295f), Color.Gold);
+            spriteBatch.DrawString(Police, ligne5, new Vector2(15f, 320f), Color.Gold);
+            spriteBatch.DrawString(Police, ligne6, new Vector2(15f, 345f), Color.Gold);
         }
         private string NomPerso(int type)
         {
@@ -606,42 +601,42 @@ namespace BomberMaze
         /// </summary>
         private void InfoPerso(int type, SpriteBatch spriteBatch, int maxPerso)
         {
-            string text1 = dataTexte.LigneTexte(0, 1, 0);
-            string str = dataTexte.LigneTexte(0, 2, 0);
-            string text2 = dataTexte.LigneTexte(0, 2, 0);
-            string text3 = dataTexte.LigneTexte(0, 2, 0);
+            string nom = dataTexte.LigneTexte(0, 1, 0);
+            string affinite = dataTexte.LigneTexte(0, 2, 0);
+            string pouvoir = dataTexte.LigneTexte(0, 2, 0);
+            string cout = dataTexte.LigneTexte(0, 2, 0);
             if (type < 1)
                 type = 1;
             if (type < maxPerso + 2)
             {
-                text1 = NomPerso(type - 1);
-                str = NomAffinitePerso(type);
-                text2 = NomPouvoirPerso(type - 1);
-                text3 = Principal.ListeCoutCristaux[type - 1].ToString();
+                nom = NomPerso(type - 1);
+                affinite = NomAffinitePerso(type);
+                pouvoir = NomPouvoirPerso(type - 1);
+                cout = Principal.ListeCoutCristaux[type - 1].ToString();
             }
-            spriteBatch.DrawString(Police, text1, new Vector2(135f, 235f), Color.Gold);
+            spriteBatch.DrawString(Police, nom, new Vector2(135f, 235f), Color.Gold);
             if (type >= maxPerso + 2)
                 return;
             spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 33, 0), new Vector2(50f, 295f), Color.Gray);
         }
         private void InfoClasse(int type, SpriteBatch spriteBatch)
         {
-            string text = dataTexte.LigneTexte(0, 1, 0);
+            string nomClasse = dataTexte.LigneTexte(0, 1, 0);
             // Negative class indices are raised to 0 before indexing Perso.lClasse.
             if (type < 0)
                 type = 0;
-            text = dataTexte.LigneTexte(11, type, 0);
-            spriteBatch.DrawString(Police, text, new Vector2(110f, 185f), Color.Gold);
+            nomClasse = dataTexte.LigneTexte(11, type, 0);
+            spriteBatch.DrawString(Police, nomClasse, new Vector2(110f, 185f), Color.Gold);
             spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 25, 0) + " : ", new Vector2(40f, 240f), Color.Gold);
             spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 26, 0) + " : ", new Vector2(40f, 265f), Color.Gold);
             spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 28, 0) + " : ", new Vector2(40f, 290f), Color.Gold);
             spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 27, 0) + " : ", new Vector2(40f, 315f), Color.Gold);
             // The stat bar sheet stacks 8 px rows, and each bar picks a row from the stat value in
             // steps of 5. For example, a stat of 10 gives row 6 - 2 = 4, which is source y = 32.
-            spriteBatch.Draw(image4, new Vector2(95f, 250f), new Rectangle?(new Rectangle(0, 8 * (6 - Perso.lClasse[type, 3] / 5), 132, 8)), Color.White);
-            spriteBatch.Draw(image4, new Vector2(95f, 275f), new Rectangle?(new Rectangle(0, 8 * (6 - Perso.lClasse[type, 0] / 5), 132, 8)), Color.White);
-            spriteBatch.Draw(image4, new Vector2(95f, 300f), new Rectangle?(new Rectangle(0, 8 * (6 - Perso.lClasse[type, 1] / 5), 132, 8)), Color.White);
-            spriteBatch.Draw(image4, new Vector2(95f, 325f), new Rectangle?(new Rectangle(0, 8 * (6 - Perso.lClasse[type, 2] / 5), 132, 8)), Color.White);
+            spriteBatch.Draw(image4, new Vector2(95f, 250f), new Rectangle(0, 8 * (6 - Perso.lClasse[type, 3] / 5), 132, 8), Color.White);
+            spriteBatch.Draw(image4, new Vector2(95f, 275f), new Rectangle(0, 8 * (6 - Perso.lClasse[type, 0] / 5), 132, 8), Color.White);
+            spriteBatch.Draw(image4, new Vector2(95f, 300f), new Rectangle(0, 8 * (6 - Perso.lClasse[type, 1] / 5), 132, 8), Color.White);
+            spriteBatch.Draw(image4, new Vector2(95f, 325f), new Rectangle(0, 8 * (6 - Perso.lClasse[type, 2] / 5), 132, 8), Color.White);
         }
         /// <summary>
         /// Very large scores are shortened. Above 100,000,000 the value is shown in thousands,
@@ -651,42 +646,42 @@ namespace BomberMaze
         private string AffScoreK1M(long score)
         {
             string str = score.ToString();
-            long num = 0;
+            long valeur = 0;
             if (score > 100000000L)
             {
-                num = score / 1000L;
-                str = num + "K";
+                valeur = score / 1000L;
+                str = valeur + "K";
             }
             if (score > 100000000000L)
             {
-                num = score / 1000000L;
-                str = num + "M";
+                valeur = score / 1000000L;
+                str = valeur + "M";
             }
             if (score > 100000000000000L)
             {
-                num = score / 1000000000L;
-                str = num + "G";
+                valeur = score / 1000000000L;
+                str = valeur + "G";
             }
             return str;
         }
         private string AffScore(long score)
         {
             string str = score.ToString();
-            long num = 0;
+            long valeur = 0;
             if (score > 100000L)
             {
-                num = score / 1000L;
-                str = num + "K";
+                valeur = score / 1000L;
+                str = valeur + "K";
             }
             else if (score > 100000000L)
             {
-                num = score / 1000000L;
-                str = num + "M";
+                valeur = score / 1000000L;
+                str = valeur + "M";
             }
             else if (score > 100000000000L)
             {
-                num = score / 1000000000L;
-                str = num + "G";
+                valeur = score / 1000000000L;
+                str = valeur + "G";
             }
             return str;
         }
@@ -704,19 +699,18 @@ namespace BomberMaze
         /// </summary>
         private void DrawCredit(SpriteBatch spriteBatch)
         {
-            string text = "";
             for (int index = 0; index < 40; ++index)
             {
-                text = LigneCredit(index);
-                Vector2 vector2 = PoliceTitre.MeasureString(text);
-                spriteBatch.DrawString(Police, text, new Vector2(140f - vector2.X / 4f, 300 - Nombre + 30 * index), Color.Gold);
+                string ligne = LigneCredit(index);
+                Vector2 taille = PoliceTitre.MeasureString(ligne);
+                spriteBatch.DrawString(Police, ligne, new Vector2(140f - taille.X / 4f, 300 - Nombre + 30 * index), Color.Gold);
             }
         }
         public void ToucheMenu()
         {
             _keyboardState = Keyboard.GetState();
             Keys[] pressedKeys = _keyboardState.GetPressedKeys();
-            bool flag = type == 40 || type == 41;
+            bool ecranVolume = type == 40 || type == 41;
 
             // This is the slide animation for carousel screens, the only ones where AnimeMax is
             // non-zero. Once started at ±2, Anime grows by 2 per call. When it reaches
@@ -744,7 +738,7 @@ namespace BomberMaze
             // Escape below is outside this block, so it still works during a slide.
             if (Anime == 0)
             {
-                if ((_keyboardState.IsKeyDown(Keys.Left) || _keyboardState.IsKeyDown(Keys.Up) && !flag || GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.X < -0.3 || GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.Y < -0.3 && !flag || GamePad.GetState(PlayerIndex.One).DPad.Left == ButtonState.Pressed || GamePad.GetState(PlayerIndex.One).DPad.Up == ButtonState.Pressed && !flag) && temps == 0)
+                if ((_keyboardState.IsKeyDown(Keys.Left) || _keyboardState.IsKeyDown(Keys.Up) && !ecranVolume || GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.X < -0.3 || GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.Y < -0.3 && !ecranVolume || GamePad.GetState(PlayerIndex.One).DPad.Left == ButtonState.Pressed || GamePad.GetState(PlayerIndex.One).DPad.Up == ButtonState.Pressed && !ecranVolume) && temps == 0)
                 {
                     if (AnimeMax == 0)
                         Selection(-1);
@@ -758,7 +752,7 @@ namespace BomberMaze
                     else
                         temps = 3;
                 }
-                if ((_keyboardState.IsKeyDown(Keys.Right) || _keyboardState.IsKeyDown(Keys.Down) && !flag || GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.X > 0.3 || GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.Y > 0.3 && !flag || GamePad.GetState(PlayerIndex.One).DPad.Right == ButtonState.Pressed || GamePad.GetState(PlayerIndex.One).DPad.Down == ButtonState.Pressed && !flag) && temps == 0)
+                if ((_keyboardState.IsKeyDown(Keys.Right) || _keyboardState.IsKeyDown(Keys.Down) && !ecranVolume || GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.X > 0.3 || GamePad.GetState(PlayerIndex.One).ThumbSticks.Left.Y > 0.3 && !ecranVolume || GamePad.GetState(PlayerIndex.One).DPad.Right == ButtonState.Pressed || GamePad.GetState(PlayerIndex.One).DPad.Down == ButtonState.Pressed && !ecranVolume) && temps == 0)
                 {
                     if (AnimeMax == 0)
                         Selection(1);
@@ -803,137 +797,137 @@ namespace BomberMaze
         }
         private void Selection(int i)
         {
-            int num = 1;
+            int nbrChoix = 1;
             selection += i;
 
-            // num is the number of entries on each screen. Selection is 1-based from 1 to num, and
-            // types not listed keep num = 1.
+            // nbrChoix is the number of entries on each screen. Selection is 1-based from 1 to
+            // nbrChoix, and types not listed keep nbrChoix = 1.
             switch (type)
             {
                 case 1:
-                    num = 3;
+                    nbrChoix = 3;
                     break;
                 case 2:
-                    num = 5;
+                    nbrChoix = 5;
                     break;
                 case 3:
-                    num = 7;
+                    nbrChoix = 7;
                     break;
                 case 4:
-                    num = 1;
+                    nbrChoix = 1;
                     break;
                 case 5:
-                    num = 22;
+                    nbrChoix = Principal.NBRMAXPERSO;
                     break;
                 case 6:
                 case 7:
-                    num = 6;
+                    nbrChoix = 6;
                     break;
                 case 8:
-                    num = 8;
+                    nbrChoix = 8;
                     break;
                 case 9:
-                    num = 1;
+                    nbrChoix = 1;
                     break;
                 case 10:
-                    num = 3;
+                    nbrChoix = 3;
                     break;
                 case 11:
-                    num = 20;
+                    nbrChoix = Principal.MONDEMAX;
                     break;
                 case 12:
-                    num = 2;
+                    nbrChoix = 2;
                     break;
                 case 13:
-                    num = 8;
+                    nbrChoix = 8;
                     break;
                 case 14:
-                    num = 6;
+                    nbrChoix = 6;
                     break;
                 case 15:
-                    num = 1;
+                    nbrChoix = 1;
                     break;
                 case 16:
-                    num = 2;
+                    nbrChoix = 2;
                     break;
                 case 17:
-                    num = 1;
+                    nbrChoix = 1;
                     break;
                 case 18:
                 case 19:
-                    num = 22;
+                    nbrChoix = Principal.NBRMAXPERSO;
                     break;
                 case 20:
-                    num = 1;
+                    nbrChoix = 1;
                     break;
                 case 21:
-                    num = 60;
+                    nbrChoix = Principal.NBRMAXSUCCES;
                     break;
                 case 22:
-                    num = 3;
+                    nbrChoix = 3;
                     break;
                 case 23:
                 case 24:
-                    num = 1;
+                    nbrChoix = 1;
                     break;
                 case 25:
-                    num = 3;
+                    nbrChoix = 3;
                     break;
                 case 26:
-                    num = 4;
+                    nbrChoix = 4;
                     break;
                 case 27:
                 case 28:
-                    num = 1;
+                    nbrChoix = 1;
                     break;
                 case 29:
-                    num = 8;
+                    nbrChoix = 8;
                     break;
                 case 30:
-                    num = 3;
+                    nbrChoix = 3;
                     break;
                 case 31:
-                    num = 2;
+                    nbrChoix = 2;
                     break;
                 case 32:
-                    num = 31;
+                    nbrChoix = Principal.MAXCLASSES;
                     break;
                 case 33:
-                    num = 9;
+                    nbrChoix = 9;
                     break;
                 case 34:
-                    num = 3;
+                    nbrChoix = 3;
                     break;
                 case 35:
-                    num = 5;
+                    nbrChoix = 5;
                     break;
                 case 36:
-                    num = 3;
+                    nbrChoix = 3;
                     break;
                 case 37:
-                    num = 5;
+                    nbrChoix = 5;
                     break;
                 case 38:
-                    num = 1;
+                    nbrChoix = 1;
                     break;
                 case 39:
-                    num = 2;
+                    nbrChoix = 2;
                     break;
                 case 40:
                 case 41:
-                    num = 101;
+                    nbrChoix = 101;
                     break;
                 case 99:
-                    num = Police.Characters.Count - 1;
+                    nbrChoix = Police.Characters.Count - 1;
                     break;
             }
-            // Ordinary menus wrap around: stepping below 1 jumps to num, and stepping past num
-            // returns to 1.
+            // Ordinary menus wrap around: stepping below 1 jumps to nbrChoix, and stepping past
+            // nbrChoix returns to 1.
             if (type != 40 && type != 41)
             {
                 if (selection == 0)
-                    selection = num;
-                if (selection <= num)
+                    selection = nbrChoix;
+                if (selection <= nbrChoix)
                     return;
                 selection = 1;
             }
@@ -946,8 +940,8 @@ namespace BomberMaze
                 // Volume screens clamp instead of wrapping, so the range stays 1..101.
                 if (selection < 1)
                     selection = 1;
-                if (selection > num)
-                    selection = num;
+                if (selection > nbrChoix)
+                    selection = nbrChoix;
                 if (type == 40)
                 {
                     // selection 1..101 maps to volume 0.0..1.0. For example, selection 51 gives
@@ -974,79 +968,79 @@ namespace BomberMaze
         {
             // Entries are drawn in full white when highlighted. Other entries get 125 grey, which
             // dims the image by about half.
-            int num1 = 255;
+            int couleur = 255;
             Color couleurG = Color.Gold;
-            int num2 = 0;
-            int num3 = 0;
-            int num4 = Animation + 1;
-            Animation = num4 % 600;
+            int idPerso = 0;
+            int idClasse = 0;
+            int imageMarche;
+            Animation = (Animation + 1) % 600;
             switch (type)
             {
                 case 1:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image2, new Vector2(100f, 160f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image2, new Vector2(100f, 160f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(100f, 190f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(100f, 190f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 3)
-                        num1 = 125;
-                    spriteBatch.Draw(image4, new Vector2(100f, 220f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image4, new Vector2(100f, 220f), new Color(couleur, couleur, couleur));
                     break;
                 case 2:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image2, new Vector2(100f, 100f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image2, new Vector2(100f, 100f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(100f, 130f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(100f, 130f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 3)
-                        num1 = 125;
-                    spriteBatch.Draw(image4, new Vector2(100f, 160f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image4, new Vector2(100f, 160f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 4)
-                        num1 = 125;
-                    spriteBatch.Draw(image5, new Vector2(100f, 190f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image5, new Vector2(100f, 190f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 5)
-                        num1 = 125;
-                    spriteBatch.Draw(image6, new Vector2(100f, 220f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image6, new Vector2(100f, 220f), new Color(couleur, couleur, couleur));
                     break;
                 case 3:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image2, new Vector2(100f, 130f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image2, new Vector2(100f, 130f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(100f, 160f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(100f, 160f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 3)
-                        num1 = 125;
-                    spriteBatch.Draw(image4, new Vector2(100f, 190f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image4, new Vector2(100f, 190f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 4)
-                        num1 = 125;
-                    spriteBatch.Draw(image5, new Vector2(100f, 220f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image5, new Vector2(100f, 220f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 5)
-                        num1 = 125;
-                    spriteBatch.Draw(image6, new Vector2(100f, 250f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image6, new Vector2(100f, 250f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 6)
-                        num1 = 125;
-                    spriteBatch.Draw(image7, new Vector2(100f, 280f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image7, new Vector2(100f, 280f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 7)
-                        num1 = 125;
-                    spriteBatch.Draw(image8, new Vector2(100f, 310f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image8, new Vector2(100f, 310f), new Color(couleur, couleur, couleur));
                     break;
                 case 4:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
@@ -1054,195 +1048,192 @@ namespace BomberMaze
                     spriteBatch.DrawString(Police, AffTempsJeu(BestScore.TempsDeJeu[0]), new Vector2(60f, 162f), Color.Gray);
                     if (BestScore.BestName[0] != null)
                         spriteBatch.DrawString(Police, BestScore.BestName[0], new Vector2(60f, 122f), Color.Goldenrod);
-                    spriteBatch.DrawString(Police, AffScoreK1M(BestScore.BestScore[0]).ToString(), new Vector2(60f, 142f), Color.Gold);
+                    spriteBatch.DrawString(Police, AffScoreK1M(BestScore.BestScore[0]), new Vector2(60f, 142f), Color.Gold);
                     spriteBatch.Draw(image3, new Vector2(20f, 210f), Color.White);
                     spriteBatch.DrawString(Police, AffTempsJeu(BestScore.TempsDeJeu[1]), new Vector2(60f, 232f), Color.Gray);
                     if (BestScore.BestName[1] != null)
                         spriteBatch.DrawString(Police, BestScore.BestName[1], new Vector2(60f, 192f), Color.Goldenrod);
-                    spriteBatch.DrawString(Police, AffScoreK1M(BestScore.BestScore[1]).ToString(), new Vector2(60f, 212f), Color.Gold);
+                    spriteBatch.DrawString(Police, AffScoreK1M(BestScore.BestScore[1]), new Vector2(60f, 212f), Color.Gold);
                     spriteBatch.Draw(image4, new Vector2(20f, 280f), Color.White);
                     spriteBatch.DrawString(Police, AffTempsJeu(BestScore.TempsDeJeu[2]), new Vector2(60f, 302f), Color.Gray);
                     if (BestScore.BestName[2] != null)
                         spriteBatch.DrawString(Police, BestScore.BestName[2], new Vector2(60f, 262f), Color.Goldenrod);
-                    spriteBatch.DrawString(Police, AffScoreK1M(BestScore.BestScore[2]).ToString(), new Vector2(60f, 282f), Color.Gold);
+                    spriteBatch.DrawString(Police, AffScoreK1M(BestScore.BestScore[2]), new Vector2(60f, 282f), Color.Gold);
                     spriteBatch.Draw(image5, new Vector2(170f, 140f), Color.White);
                     spriteBatch.DrawString(Police, AffTempsJeu(BestScore.TempsDeJeu[3]), new Vector2(210f, 162f), Color.Gray);
                     if (BestScore.BestName[3] != null)
                         spriteBatch.DrawString(Police, BestScore.BestName[3], new Vector2(210f, 122f), Color.Goldenrod);
-                    spriteBatch.DrawString(Police, AffScoreK1M(BestScore.BestScore[3]).ToString(), new Vector2(210f, 142f), Color.Gold);
+                    spriteBatch.DrawString(Police, AffScoreK1M(BestScore.BestScore[3]), new Vector2(210f, 142f), Color.Gold);
                     spriteBatch.Draw(image6, new Vector2(170f, 210f), Color.White);
                     spriteBatch.DrawString(Police, AffTempsJeu(BestScore.TempsDeJeu[4]), new Vector2(210f, 232f), Color.Gray);
                     if (BestScore.BestName[4] != null)
                         spriteBatch.DrawString(Police, BestScore.BestName[4], new Vector2(210f, 192f), Color.Goldenrod);
-                    spriteBatch.DrawString(Police, AffScoreK1M(BestScore.BestScore[4]).ToString(), new Vector2(210f, 212f), Color.Gold);
+                    spriteBatch.DrawString(Police, AffScoreK1M(BestScore.BestScore[4]), new Vector2(210f, 212f), Color.Gold);
                     spriteBatch.Draw(image7, new Vector2(170f, 280f), Color.White);
                     spriteBatch.DrawString(Police, AffTempsJeu(BestScore.TempsDeJeu[5]), new Vector2(210f, 302f), Color.Gray);
                     if (BestScore.BestName[5] != null)
                         spriteBatch.DrawString(Police, BestScore.BestName[5], new Vector2(210f, 262f), Color.Goldenrod);
-                    spriteBatch.DrawString(Police, AffScoreK1M(BestScore.BestScore[5]).ToString(), new Vector2(210f, 282f), Color.Gold);
+                    spriteBatch.DrawString(Police, AffScoreK1M(BestScore.BestScore[5]), new Vector2(210f, 282f), Color.Gold);
                     break;
                 case 5:
-                    int index2;
                     // Walk cycle: every 6 ticks the step advances, giving frames 1, 2, 1, 0, each
                     // held for 12 ticks.
                     switch ((Animation / 6) % 8)
                     {
                         case 0:
                         case 1:
-                            index2 = 1;
+                            imageMarche = 1;
                             break;
                         case 2:
                         case 3:
-                            index2 = 2;
+                            imageMarche = 2;
                             break;
                         case 4:
                         case 5:
-                            index2 = 1;
+                            imageMarche = 1;
                             break;
                         case 6:
                         case 7:
-                            index2 = 0;
+                            imageMarche = 0;
                             break;
                         default:
-                            index2 = 0;
+                            imageMarche = 0;
                             break;
                     }
                     // In the character sheet, each character has a 96x128 block, 10 per row, and
                     // the cell at x + 32 is the idle frame. For example, character 13 is at (3*96
                     // + 32, 128). Unlocked centre characters use the animated frame instead and
                     // sit 5 px higher.
-                    num2 = selection - 1;
+                    idPerso = selection - 1;
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
-                    if (num2 > Information[0, 1] + 1)
+                    if (idPerso > Information[0, 1] + 1)
                     {
                         // Anime shifts every icon during a slide, so the whole row moves together
                         // by up to 40 px.
-                        spriteBatch.Draw(image2, new Vector2(140 - Anime, 192f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
+                        spriteBatch.Draw(image2, new Vector2(140 - Anime, 192f), new Rectangle(32 + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
                         spriteBatch.Draw(image3, new Vector2(140 - Anime, 192f), Color.White);
                     }
                     else
-                        spriteBatch.Draw(image2, new Vector2(140 - Anime, 187f), new Rectangle?(new Rectangle(32 * index2 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
+                        spriteBatch.Draw(image2, new Vector2(140 - Anime, 187f), new Rectangle(32 * imageMarche + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
                     spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 4, 0) + joueur.ToString(), new Vector2(125f, 150f), Color.Gold);
-                    num1 = 125;
+                    couleur = 125;
                     // The neighbours wrap around the 22 characters. Indices to the left add 22
                     // when negative, and indices to the right subtract 22 past 21, so the ring
                     // stays continuous while scrolling.
-                    num2 = selection - 2;
-                    if (num2 < 0)
-                        num2 += 22;
-                    spriteBatch.Draw(image2, new Vector2(100 - Anime, 192f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
-                    if (num2 > Information[0, 1] + 1)
-                        spriteBatch.Draw(image3, new Vector2(100 - Anime, 192f), new Color(num1, num1, num1));
-                    num2 = selection - 3;
-                    if (num2 < 0)
-                        num2 += 22;
-                    spriteBatch.Draw(image2, new Vector2(60 - Anime, 192f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
-                    if (num2 > Information[0, 1] + 1)
-                        spriteBatch.Draw(image3, new Vector2(60 - Anime, 192f), new Color(num1, num1, num1));
-                    num2 = selection - 4;
-                    if (num2 < 0)
-                        num2 += 22;
-                    spriteBatch.Draw(image2, new Vector2(20 - Anime, 192f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
-                    if (num2 > Information[0, 1] + 1)
-                        spriteBatch.Draw(image3, new Vector2(20 - Anime, 192f), new Color(num1, num1, num1));
-                    num2 = selection;
-                    if (num2 > 21)
-                        num2 -= 22;
-                    spriteBatch.Draw(image2, new Vector2(180 - Anime, 192f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
-                    if (num2 > Information[0, 1] + 1)
-                        spriteBatch.Draw(image3, new Vector2(180 - Anime, 192f), new Color(num1, num1, num1));
-                    num2 = selection + 1;
-                    if (num2 > 21)
-                        num2 -= 22;
-                    spriteBatch.Draw(image2, new Vector2(220 - Anime, 192f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
-                    if (num2 > Information[0, 1] + 1)
-                        spriteBatch.Draw(image3, new Vector2(220 - Anime, 192f), new Color(num1, num1, num1));
-                    num2 = selection + 2;
-                    if (num2 > 21)
-                        num2 -= 22;
-                    spriteBatch.Draw(image2, new Vector2(260 - Anime, 192f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
-                    if (num2 > Information[0, 1] + 1)
-                        spriteBatch.Draw(image3, new Vector2(260 - Anime, 192f), new Color(num1, num1, num1));
-                    num2 = selection - 5;
-                    if (num2 < 0)
-                        num2 += 22;
-                    spriteBatch.Draw(image2, new Vector2(-20 - Anime, 192f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
-                    if (num2 > Information[0, 1] + 1)
-                        spriteBatch.Draw(image3, new Vector2(-20 - Anime, 192f), new Color(num1, num1, num1));
-                    num2 = selection + 3;
-                    if (num2 > 21)
-                        num2 -= 22;
-                    spriteBatch.Draw(image2, new Vector2(300 - Anime, 192f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
-                    if (num2 > Information[0, 1] + 1)
-                        spriteBatch.Draw(image3, new Vector2(300 - Anime, 192f), new Color(num1, num1, num1));
+                    idPerso = selection - 2;
+                    if (idPerso < 0)
+                        idPerso += Principal.NBRMAXPERSO;
+                    spriteBatch.Draw(image2, new Vector2(100 - Anime, 192f), new Rectangle(32 + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idPerso > Information[0, 1] + 1)
+                        spriteBatch.Draw(image3, new Vector2(100 - Anime, 192f), new Color(couleur, couleur, couleur));
+                    idPerso = selection - 3;
+                    if (idPerso < 0)
+                        idPerso += Principal.NBRMAXPERSO;
+                    spriteBatch.Draw(image2, new Vector2(60 - Anime, 192f), new Rectangle(32 + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idPerso > Information[0, 1] + 1)
+                        spriteBatch.Draw(image3, new Vector2(60 - Anime, 192f), new Color(couleur, couleur, couleur));
+                    idPerso = selection - 4;
+                    if (idPerso < 0)
+                        idPerso += Principal.NBRMAXPERSO;
+                    spriteBatch.Draw(image2, new Vector2(20 - Anime, 192f), new Rectangle(32 + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idPerso > Information[0, 1] + 1)
+                        spriteBatch.Draw(image3, new Vector2(20 - Anime, 192f), new Color(couleur, couleur, couleur));
+                    idPerso = selection;
+                    if (idPerso >= Principal.NBRMAXPERSO)
+                        idPerso -= Principal.NBRMAXPERSO;
+                    spriteBatch.Draw(image2, new Vector2(180 - Anime, 192f), new Rectangle(32 + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idPerso > Information[0, 1] + 1)
+                        spriteBatch.Draw(image3, new Vector2(180 - Anime, 192f), new Color(couleur, couleur, couleur));
+                    idPerso = selection + 1;
+                    if (idPerso >= Principal.NBRMAXPERSO)
+                        idPerso -= Principal.NBRMAXPERSO;
+                    spriteBatch.Draw(image2, new Vector2(220 - Anime, 192f), new Rectangle(32 + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idPerso > Information[0, 1] + 1)
+                        spriteBatch.Draw(image3, new Vector2(220 - Anime, 192f), new Color(couleur, couleur, couleur));
+                    idPerso = selection + 2;
+                    if (idPerso >= Principal.NBRMAXPERSO)
+                        idPerso -= Principal.NBRMAXPERSO;
+                    spriteBatch.Draw(image2, new Vector2(260 - Anime, 192f), new Rectangle(32 + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idPerso > Information[0, 1] + 1)
+                        spriteBatch.Draw(image3, new Vector2(260 - Anime, 192f), new Color(couleur, couleur, couleur));
+                    idPerso = selection - 5;
+                    if (idPerso < 0)
+                        idPerso += Principal.NBRMAXPERSO;
+                    spriteBatch.Draw(image2, new Vector2(-20 - Anime, 192f), new Rectangle(32 + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idPerso > Information[0, 1] + 1)
+                        spriteBatch.Draw(image3, new Vector2(-20 - Anime, 192f), new Color(couleur, couleur, couleur));
+                    idPerso = selection + 3;
+                    if (idPerso >= Principal.NBRMAXPERSO)
+                        idPerso -= Principal.NBRMAXPERSO;
+                    spriteBatch.Draw(image2, new Vector2(300 - Anime, 192f), new Rectangle(32 + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idPerso > Information[0, 1] + 1)
+                        spriteBatch.Draw(image3, new Vector2(300 - Anime, 192f), new Color(couleur, couleur, couleur));
                     InfoPerso(selection, spriteBatch, (int)Information[0, 1] + 1);
                     break;
                 case 6:
                 case 7:
-                    int index3;
                     switch ((Animation / 6) % 8)
                     {
                         case 0:
                         case 1:
-                            index3 = 1;
+                            imageMarche = 1;
                             break;
                         case 2:
                         case 3:
-                            index3 = 2;
+                            imageMarche = 2;
                             break;
                         case 4:
                         case 5:
-                            index3 = 1;
+                            imageMarche = 1;
                             break;
                         case 6:
                         case 7:
-                            index3 = 0;
+                            imageMarche = 0;
                             break;
                         default:
-                            index3 = 0;
+                            imageMarche = 0;
                             break;
                     }
-                    num3 = 0;
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image2, new Vector2(20f, 120f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image2, new Vector2(20f, 120f), new Color(couleur, couleur, couleur));
                     spriteBatch.DrawString(Police, Texte[0], new Vector2(60f, 122f), Color.Gold);
-                    num1 = 255;
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(20f, 150f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(20f, 150f), new Color(couleur, couleur, couleur));
                     spriteBatch.DrawString(Police, Texte[1], new Vector2(60f, 152f), Color.Gold);
-                    num1 = 255;
+                    couleur = 255;
                     if (selection != 3)
-                        num1 = 125;
-                    spriteBatch.Draw(image4, new Vector2(20f, 180f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image4, new Vector2(20f, 180f), new Color(couleur, couleur, couleur));
                     spriteBatch.DrawString(Police, Texte[2], new Vector2(60f, 182f), Color.Gold);
-                    num1 = 255;
+                    couleur = 255;
                     if (selection != 4)
-                        num1 = 125;
-                    spriteBatch.Draw(image5, new Vector2(20f, 210f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image5, new Vector2(20f, 210f), new Color(couleur, couleur, couleur));
                     spriteBatch.DrawString(Police, Texte[3], new Vector2(60f, 212f), Color.Gold);
-                    num1 = 255;
+                    couleur = 255;
                     if (selection != 5)
-                        num1 = 125;
-                    spriteBatch.Draw(image6, new Vector2(20f, 240f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image6, new Vector2(20f, 240f), new Color(couleur, couleur, couleur));
                     spriteBatch.DrawString(Police, Texte[4], new Vector2(60f, 242f), Color.Gold);
-                    num1 = 255;
+                    couleur = 255;
                     if (selection != 6)
-                        num1 = 125;
-                    spriteBatch.Draw(image7, new Vector2(20f, 270f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image7, new Vector2(20f, 270f), new Color(couleur, couleur, couleur));
                     spriteBatch.DrawString(Police, Texte[5], new Vector2(60f, 272f), Color.Gold);
                     // The slot details are only drawn when the slot text differs from text line 5
                     // in block 0. All details are read from column selection - 1 of Information.
                     if (Texte[selection - 1] != dataTexte.LigneTexte(0, 5, 0))
                     {
-                        int num5 = (int)Information[0, selection - 1] + 1;
-                        int num6 = (int)Information[1, selection - 1] + 1;
-                        spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 6, 0) + ": " + num5.ToString(), new Vector2(200f, 160f), Color.Gold);
-                        spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 7, 0) + ": " + num6.ToString(), new Vector2(200f, 185f), Color.Gold);
+                        int mondePartie = (int)Information[0, selection - 1] + 1;
+                        int niveauPartie = (int)Information[1, selection - 1] + 1;
+                        spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 6, 0) + ": " + mondePartie.ToString(), new Vector2(200f, 160f), Color.Gold);
+                        spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 7, 0) + ": " + niveauPartie.ToString(), new Vector2(200f, 185f), Color.Gold);
                         spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 8, 0) + ": ", new Vector2(200f, 210f), Color.Gold);
-                        spriteBatch.DrawString(Police, AffScoreK1M(Information[3, selection - 1]).ToString(), new Vector2(200f, 230f), Color.Gold);
+                        spriteBatch.DrawString(Police, AffScoreK1M(Information[3, selection - 1]), new Vector2(200f, 230f), Color.Gold);
                         if (Information[6, selection - 1] == 0L)
                             spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 9, 0), new Vector2(195f, 255f), Color.Gold);
                         else if (Information[6, selection - 1] == 1L)
@@ -1250,15 +1241,15 @@ namespace BomberMaze
                         else if (Information[6, selection - 1] == 2L)
                             spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 11, 0), new Vector2(200f, 255f), Color.Gold);
                         spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 12, 0) + ":", new Vector2(200f, 280f), Color.Gold);
-                        spriteBatch.DrawString(Police, AffTempsJeu((int)Information[7, selection - 1]).ToString(), new Vector2(200f, 300f), Color.Gold);
-                        num2 = (int)Information[4, selection - 1];
-                        spriteBatch.Draw(image8, new Vector2(210f, 130f), new Rectangle?(new Rectangle(32 * index3 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), Color.White);
+                        spriteBatch.DrawString(Police, AffTempsJeu((int)Information[7, selection - 1]), new Vector2(200f, 300f), Color.Gold);
+                        idPerso = (int)Information[4, selection - 1];
+                        spriteBatch.Draw(image8, new Vector2(210f, 130f), new Rectangle(32 * imageMarche + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), Color.White);
                         // When Information row 2 equals 2, a second character is drawn beside the
                         // first.
                         if (Information[2, selection - 1] == 2L)
                         {
-                            num2 = (int)Information[5, selection - 1];
-                            spriteBatch.Draw(image8, new Vector2(270f, 130f), new Rectangle?(new Rectangle(32 * index3 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), Color.White);
+                            idPerso = (int)Information[5, selection - 1];
+                            spriteBatch.Draw(image8, new Vector2(270f, 130f), new Rectangle(32 * imageMarche + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), Color.White);
                         }
                         if (Information[8, selection - 1] == 1L)
                             spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 13, 0), new Vector2(200f, 325f), Color.Gold);
@@ -1269,144 +1260,142 @@ namespace BomberMaze
                     }
                     break;
                 case 8:
-                    AffTouches(couleurG, num1, spriteBatch);
+                    AffTouches(couleurG, couleur, spriteBatch);
                     break;
                 case 9:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
-                    spriteBatch.DrawString(Police, Texte[0].ToString(), new Vector2(100f, 180f), Color.Gold);
+                    spriteBatch.DrawString(Police, Texte[0], new Vector2(100f, 180f), Color.Gold);
                     break;
                 case 10:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image2, new Vector2(100f, 190f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image2, new Vector2(100f, 190f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(100f, 220f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(100f, 220f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 3)
-                        num1 = 125;
-                    spriteBatch.Draw(image4, new Vector2(100f, 250f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image4, new Vector2(100f, 250f), new Color(couleur, couleur, couleur));
                     break;
                 case 11:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     // The world preview is assembled from four 32 px tiles of the floor sheet, one
                     // row per world, starting at y = (selection - 1) * 32.
-                    spriteBatch.Draw(image4, new Vector2(128f, 160f), new Rectangle?(new Rectangle(256, (selection - 1) * 32, 32, 32)), Color.White);
-                    spriteBatch.Draw(image4, new Vector2(160f, 160f), new Rectangle?(new Rectangle(288, (selection - 1) * 32, 32, 32)), Color.White);
-                    spriteBatch.Draw(image4, new Vector2(128f, 192f), new Rectangle?(new Rectangle(0, (selection - 1) * 32, 32, 32)), Color.White);
-                    spriteBatch.Draw(image4, new Vector2(160f, 192f), new Rectangle?(new Rectangle(160, (selection - 1) * 32, 32, 32)), Color.White);
+                    spriteBatch.Draw(image4, new Vector2(128f, 160f), new Rectangle(256, (selection - 1) * 32, 32, 32), Color.White);
+                    spriteBatch.Draw(image4, new Vector2(160f, 160f), new Rectangle(288, (selection - 1) * 32, 32, 32), Color.White);
+                    spriteBatch.Draw(image4, new Vector2(128f, 192f), new Rectangle(0, (selection - 1) * 32, 32, 32), Color.White);
+                    spriteBatch.Draw(image4, new Vector2(160f, 192f), new Rectangle(160, (selection - 1) * 32, 32, 32), Color.White);
                     spriteBatch.Draw(image2, new Vector2(80f, 176f), Color.White);
                     spriteBatch.Draw(image3, new Vector2(208f, 176f), Color.White);
                     // Worlds beyond Information[0, 1] + 1 get the lock overlay. This is the same
                     // limit ToucheMenu uses to refuse Enter.
                     if (selection > Information[0, 1] + 1)
                         spriteBatch.Draw(image5, new Vector2(144f, 176f), Color.White);
-                    Vector2 vector2 = PoliceTitre.MeasureString(selection + "/" + 20);
-                    spriteBatch.DrawString(Police, selection + "/" + 20, new Vector2(175f - vector2.X / 2f, 225f), Color.Gold);
+                    Vector2 taille = PoliceTitre.MeasureString(selection + "/" + Principal.MONDEMAX);
+                    spriteBatch.DrawString(Police, selection + "/" + Principal.MONDEMAX, new Vector2(175f - taille.X / 2f, 225f), Color.Gold);
                     break;
                 case 12:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image2, new Vector2(100f, 190f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image2, new Vector2(100f, 190f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(100f, 220f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(100f, 220f), new Color(couleur, couleur, couleur));
                     break;
                 case 13:
-                    AffTouches(couleurG, num1, spriteBatch);
+                    AffTouches(couleurG, couleur, spriteBatch);
                     break;
                 case 14:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image2, new Vector2(100f, 120f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image2, new Vector2(100f, 120f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(100f, 150f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(100f, 150f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 3)
-                        num1 = 125;
-                    spriteBatch.Draw(image4, new Vector2(100f, 180f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image4, new Vector2(100f, 180f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 4)
-                        num1 = 125;
-                    spriteBatch.Draw(image5, new Vector2(100f, 210f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image5, new Vector2(100f, 210f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 5)
-                        num1 = 125;
-                    spriteBatch.Draw(image6, new Vector2(100f, 240f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image6, new Vector2(100f, 240f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 6)
-                        num1 = 125;
-                    spriteBatch.Draw(image7, new Vector2(100f, 270f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image7, new Vector2(100f, 270f), new Color(couleur, couleur, couleur));
                     break;
                 case 15:
-                    int index4;
                     // This uses the same 1, 2, 1, 0 walk cycle, but it steps every 4 ticks, so it
                     // runs faster than on the carousel screens.
                     switch ((Animation / 4) % 8)
                     {
                         case 0:
                         case 1:
-                            index4 = 1;
+                            imageMarche = 1;
                             break;
                         case 2:
                         case 3:
-                            index4 = 2;
+                            imageMarche = 2;
                             break;
                         case 4:
                         case 5:
-                            index4 = 1;
+                            imageMarche = 1;
                             break;
                         case 6:
                         case 7:
-                            index4 = 0;
+                            imageMarche = 0;
                             break;
                         default:
-                            index4 = 0;
+                            imageMarche = 0;
                             break;
                     }
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
-                    num2 = (int)Information[0, 0];
+                    idPerso = (int)Information[0, 0];
                     // Information[1, 0] of -1 means a single player. Otherwise the two characters
                     // are drawn side by side instead of one centred.
                     if (Information[1, 0] != -1L)
                     {
-                        spriteBatch.Draw(image2, new Vector2(116f, 200f), new Rectangle?(new Rectangle(32 * index4 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), Color.White);
-                        num2 = (int)Information[1, 0];
-                        spriteBatch.Draw(image2, new Vector2(170f, 200f), new Rectangle?(new Rectangle(32 * index4 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), Color.White);
+                        spriteBatch.Draw(image2, new Vector2(116f, 200f), new Rectangle(32 * imageMarche + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), Color.White);
+                        idPerso = (int)Information[1, 0];
+                        spriteBatch.Draw(image2, new Vector2(170f, 200f), new Rectangle(32 * imageMarche + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), Color.White);
                     }
                     else
-                        spriteBatch.Draw(image2, new Vector2(148f, 200f), new Rectangle?(new Rectangle(32 * index4 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), Color.White);
+                        spriteBatch.Draw(image2, new Vector2(148f, 200f), new Rectangle(32 * imageMarche + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), Color.White);
                     spriteBatch.Draw(image3, new Vector2(120f, 250f), Color.White);
                     break;
                 case 16:
-                    int index5;
                     switch ((Animation / 4) % 8)
                     {
                         case 0:
                         case 1:
-                            index5 = 1;
+                            imageMarche = 1;
                             break;
                         case 2:
                         case 3:
-                            index5 = 2;
+                            imageMarche = 2;
                             break;
                         case 4:
                         case 5:
-                            index5 = 1;
+                            imageMarche = 1;
                             break;
                         case 6:
                         case 7:
-                            index5 = 0;
+                            imageMarche = 0;
                             break;
                         default:
-                            index5 = 0;
+                            imageMarche = 0;
                             break;
                     }
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
@@ -1417,117 +1406,116 @@ namespace BomberMaze
                         if (Information[0, 0] < 99L)
                         {
                             spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 16, 0), new Vector2(72f, 220f), Color.Gold);
-                            num2 = (int)Information[0, 0] + 1;
-                            spriteBatch.Draw(image2, new Vector2(210f, 220f), new Rectangle?(new Rectangle(32 * index5 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), Color.White);
+                            idPerso = (int)Information[0, 0] + 1;
+                            spriteBatch.Draw(image2, new Vector2(210f, 220f), new Rectangle(32 * imageMarche + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), Color.White);
                         }
                         if (Information[0, 0] < 99L)
                         {
                             spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 17, 0), new Vector2(50f, 275f), Color.Gold);
-                            spriteBatch.Draw(image4, new Vector2(200f, 265f), new Rectangle?(new Rectangle(256, (Nombre - 1) * 32, 32, 32)), Color.White);
-                            spriteBatch.Draw(image4, new Vector2(232f, 265f), new Rectangle?(new Rectangle(288, (Nombre - 1) * 32, 32, 32)), Color.White);
-                            spriteBatch.Draw(image4, new Vector2(200f, 297f), new Rectangle?(new Rectangle(0, (Nombre - 1) * 32, 32, 32)), Color.White);
-                            spriteBatch.Draw(image4, new Vector2(232f, 297f), new Rectangle?(new Rectangle(160, (Nombre - 1) * 32, 32, 32)), Color.White);
+                            spriteBatch.Draw(image4, new Vector2(200f, 265f), new Rectangle(256, (Nombre - 1) * 32, 32, 32), Color.White);
+                            spriteBatch.Draw(image4, new Vector2(232f, 265f), new Rectangle(288, (Nombre - 1) * 32, 32, 32), Color.White);
+                            spriteBatch.Draw(image4, new Vector2(200f, 297f), new Rectangle(0, (Nombre - 1) * 32, 32, 32), Color.White);
+                            spriteBatch.Draw(image4, new Vector2(232f, 297f), new Rectangle(160, (Nombre - 1) * 32, 32, 32), Color.White);
                         }
                     }
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(100f, 140f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(100f, 140f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image5, new Vector2(100f, 170f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image5, new Vector2(100f, 170f), new Color(couleur, couleur, couleur));
                     break;
                 case 17:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     break;
                 case 18:
                 case 19:
-                    int index6;
                     switch ((Animation / 6) % 8)
                     {
                         case 0:
                         case 1:
-                            index6 = 1;
+                            imageMarche = 1;
                             break;
                         case 2:
                         case 3:
-                            index6 = 2;
+                            imageMarche = 2;
                             break;
                         case 4:
                         case 5:
-                            index6 = 1;
+                            imageMarche = 1;
                             break;
                         case 6:
                         case 7:
-                            index6 = 0;
+                            imageMarche = 0;
                             break;
                         default:
-                            index6 = 0;
+                            imageMarche = 0;
                             break;
                     }
-                    num2 = selection - 1;
+                    idPerso = selection - 1;
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     // This is the same ring as the type 5 carousel, but the lock limit here is
                     // Nombre + 1. The caller must set Nombre before drawing this screen.
-                    if (num2 > Nombre + 1)
+                    if (idPerso > Nombre + 1)
                     {
-                        spriteBatch.Draw(image2, new Vector2(140 - Anime, 202f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
+                        spriteBatch.Draw(image2, new Vector2(140 - Anime, 202f), new Rectangle(32 + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
                         spriteBatch.Draw(image3, new Vector2(140 - Anime, 202f), Color.White);
                     }
                     else
-                        spriteBatch.Draw(image2, new Vector2(140 - Anime, 197f), new Rectangle?(new Rectangle(32 * index6 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
+                        spriteBatch.Draw(image2, new Vector2(140 - Anime, 197f), new Rectangle(32 * imageMarche + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
                     // Type 18 labels the screen for player 1, and type 19 for player 2.
                     spriteBatch.DrawString(Police, type != 18 ? dataTexte.LigneTexte(0, 4, 0) + "2" : dataTexte.LigneTexte(0, 4, 0) + "1", new Vector2(125f, 130f), Color.Gold);
                     spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 18, 0), new Vector2(100f, 150f), Color.Gold);
-                    num1 = 125;
-                    num2 = selection - 2;
-                    if (num2 < 0)
-                        num2 += 22;
-                    spriteBatch.Draw(image2, new Vector2(100 - Anime, 202f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
-                    if (num2 > Nombre + 1)
-                        spriteBatch.Draw(image3, new Vector2(100 - Anime, 202f), new Color(num1, num1, num1));
-                    num2 = selection - 3;
-                    if (num2 < 0)
-                        num2 += 22;
-                    spriteBatch.Draw(image2, new Vector2(60 - Anime, 202f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
-                    if (num2 > Nombre + 1)
-                        spriteBatch.Draw(image3, new Vector2(60 - Anime, 202f), new Color(num1, num1, num1));
-                    num2 = selection - 4;
-                    if (num2 < 0)
-                        num2 += 22;
-                    spriteBatch.Draw(image2, new Vector2(20 - Anime, 202f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
-                    if (num2 > Nombre + 1)
-                        spriteBatch.Draw(image3, new Vector2(20 - Anime, 202f), new Color(num1, num1, num1));
-                    num2 = selection;
-                    if (num2 > 21)
-                        num2 -= 22;
-                    spriteBatch.Draw(image2, new Vector2(180 - Anime, 202f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
-                    if (num2 > Nombre + 1)
-                        spriteBatch.Draw(image3, new Vector2(180 - Anime, 202f), new Color(num1, num1, num1));
-                    num2 = selection + 1;
-                    if (num2 > 21)
-                        num2 -= 22;
-                    spriteBatch.Draw(image2, new Vector2(220 - Anime, 202f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
-                    if (num2 > Nombre + 1)
-                        spriteBatch.Draw(image3, new Vector2(220 - Anime, 202f), new Color(num1, num1, num1));
-                    num2 = selection + 2;
-                    if (num2 > 21)
-                        num2 -= 22;
-                    spriteBatch.Draw(image2, new Vector2(260 - Anime, 202f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
-                    if (num2 > Nombre + 1)
-                        spriteBatch.Draw(image3, new Vector2(260 - Anime, 202f), new Color(num1, num1, num1));
-                    num2 = selection - 5;
-                    if (num2 < 0)
-                        num2 += 22;
-                    spriteBatch.Draw(image2, new Vector2(-20 - Anime, 202f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
-                    if (num2 > Nombre + 1)
-                        spriteBatch.Draw(image3, new Vector2(-20 - Anime, 202f), new Color(num1, num1, num1));
-                    num2 = selection + 3;
-                    if (num2 > 21)
-                        num2 -= 22;
-                    spriteBatch.Draw(image2, new Vector2(300 - Anime, 202f), new Rectangle?(new Rectangle(32 + num2 % 10 * 96, num2 / 10 * 128, 32, 32)), new Color(num1, num1, num1));
-                    if (num2 > Nombre + 1)
-                        spriteBatch.Draw(image3, new Vector2(300 - Anime, 202f), new Color(num1, num1, num1));
+                    couleur = 125;
+                    idPerso = selection - 2;
+                    if (idPerso < 0)
+                        idPerso += Principal.NBRMAXPERSO;
+                    spriteBatch.Draw(image2, new Vector2(100 - Anime, 202f), new Rectangle(32 + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idPerso > Nombre + 1)
+                        spriteBatch.Draw(image3, new Vector2(100 - Anime, 202f), new Color(couleur, couleur, couleur));
+                    idPerso = selection - 3;
+                    if (idPerso < 0)
+                        idPerso += Principal.NBRMAXPERSO;
+                    spriteBatch.Draw(image2, new Vector2(60 - Anime, 202f), new Rectangle(32 + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idPerso > Nombre + 1)
+                        spriteBatch.Draw(image3, new Vector2(60 - Anime, 202f), new Color(couleur, couleur, couleur));
+                    idPerso = selection - 4;
+                    if (idPerso < 0)
+                        idPerso += Principal.NBRMAXPERSO;
+                    spriteBatch.Draw(image2, new Vector2(20 - Anime, 202f), new Rectangle(32 + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idPerso > Nombre + 1)
+                        spriteBatch.Draw(image3, new Vector2(20 - Anime, 202f), new Color(couleur, couleur, couleur));
+                    idPerso = selection;
+                    if (idPerso >= Principal.NBRMAXPERSO)
+                        idPerso -= Principal.NBRMAXPERSO;
+                    spriteBatch.Draw(image2, new Vector2(180 - Anime, 202f), new Rectangle(32 + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idPerso > Nombre + 1)
+                        spriteBatch.Draw(image3, new Vector2(180 - Anime, 202f), new Color(couleur, couleur, couleur));
+                    idPerso = selection + 1;
+                    if (idPerso >= Principal.NBRMAXPERSO)
+                        idPerso -= Principal.NBRMAXPERSO;
+                    spriteBatch.Draw(image2, new Vector2(220 - Anime, 202f), new Rectangle(32 + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idPerso > Nombre + 1)
+                        spriteBatch.Draw(image3, new Vector2(220 - Anime, 202f), new Color(couleur, couleur, couleur));
+                    idPerso = selection + 2;
+                    if (idPerso >= Principal.NBRMAXPERSO)
+                        idPerso -= Principal.NBRMAXPERSO;
+                    spriteBatch.Draw(image2, new Vector2(260 - Anime, 202f), new Rectangle(32 + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idPerso > Nombre + 1)
+                        spriteBatch.Draw(image3, new Vector2(260 - Anime, 202f), new Color(couleur, couleur, couleur));
+                    idPerso = selection - 5;
+                    if (idPerso < 0)
+                        idPerso += Principal.NBRMAXPERSO;
+                    spriteBatch.Draw(image2, new Vector2(-20 - Anime, 202f), new Rectangle(32 + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idPerso > Nombre + 1)
+                        spriteBatch.Draw(image3, new Vector2(-20 - Anime, 202f), new Color(couleur, couleur, couleur));
+                    idPerso = selection + 3;
+                    if (idPerso >= Principal.NBRMAXPERSO)
+                        idPerso -= Principal.NBRMAXPERSO;
+                    spriteBatch.Draw(image2, new Vector2(300 - Anime, 202f), new Rectangle(32 + idPerso % 10 * 96, idPerso / 10 * 128, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idPerso > Nombre + 1)
+                        spriteBatch.Draw(image3, new Vector2(300 - Anime, 202f), new Color(couleur, couleur, couleur));
                     InfoPerso(selection, spriteBatch, Nombre + 1);
                     break;
                 case 20:
@@ -1552,13 +1540,13 @@ namespace BomberMaze
                         DrawSucces(60, selection - 3, spriteBatch);
                     if ((selection - 2) >= 0)
                         DrawSucces(110, selection - 2, spriteBatch);
-                    if (selection + 0 < 60)
+                    if (selection + 0 < Principal.NBRMAXSUCCES)
                         DrawSucces(210, selection + 0, spriteBatch);
-                    if (selection + 1 < 60)
+                    if (selection + 1 < Principal.NBRMAXSUCCES)
                         DrawSucces(260, selection + 1, spriteBatch);
-                    if (selection + 2 < 60)
+                    if (selection + 2 < Principal.NBRMAXSUCCES)
                         DrawSucces(310, selection + 2, spriteBatch);
-                    if (selection + 3 < 60)
+                    if (selection + 3 < Principal.NBRMAXSUCCES)
                         DrawSucces(360, selection + 3, spriteBatch);
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     DrawSucces(160, selection - 1, spriteBatch);
@@ -1567,53 +1555,52 @@ namespace BomberMaze
                 case 22:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image2, new Vector2(100f, 160f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image2, new Vector2(100f, 160f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(100f, 190f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(100f, 190f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 3)
-                        num1 = 125;
-                    spriteBatch.Draw(image4, new Vector2(100f, 220f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image4, new Vector2(100f, 220f), new Color(couleur, couleur, couleur));
                     break;
                 case 23:
                 case 24:
-                    int index7;
                     switch ((Animation / 6) % 8)
                     {
                         case 0:
                         case 1:
-                            index7 = 1;
+                            imageMarche = 1;
                             break;
                         case 2:
                         case 3:
-                            index7 = 2;
+                            imageMarche = 2;
                             break;
                         case 4:
                         case 5:
-                            index7 = 1;
+                            imageMarche = 1;
                             break;
                         case 6:
                         case 7:
-                            index7 = 0;
+                            imageMarche = 0;
                             break;
                         default:
-                            index7 = 0;
+                            imageMarche = 0;
                             break;
                     }
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     // Information[0, 0] is the 0-based character id, used for the sprite position,
                     // name and power. The affinity text helper takes it 1-based, hence the + 1.
-                    spriteBatch.Draw(image2, new Vector2(10f, 120f), new Rectangle?(new Rectangle((int)(Information[0, 0] % 10L) * 96 + index7 * 32, (int)(Information[0, 0] / 10L) * 128, 32, 32)), Color.White);
+                    spriteBatch.Draw(image2, new Vector2(10f, 120f), new Rectangle((int)(Information[0, 0] % 10L) * 96 + imageMarche * 32, (int)(Information[0, 0] / 10L) * 128, 32, 32), Color.White);
                     spriteBatch.DrawString(Police, NomPerso((int)Information[0, 0]), new Vector2(50f, 130f), Color.Gold);
 
                     spriteBatch.DrawString(Police, NomAffinitePerso((int)Information[0, 0] + 1), new Vector2(50f, 155f), Color.Gold);
-                    spriteBatch.Draw(image3, new Vector2(10f, 163f), new Rectangle?(new Rectangle(index7 * 32, Principal.ListeAffinitePerso[Information[0, 0]] * 32, 32, 32)), Color.White);
+                    spriteBatch.Draw(image3, new Vector2(10f, 163f), new Rectangle(imageMarche * 32, Principal.ListeAffinitePerso[Information[0, 0]] * 32, 32, 32), Color.White);
                     spriteBatch.DrawString(Police, NomPouvoirPerso((int)Information[0, 0]), new Vector2(50f, 180f), Color.Gold);
 
-                    spriteBatch.Draw(image5, new Vector2(10f, 200f), new Rectangle?(new Rectangle(128, 32, 32, 32)), Color.White);
+                    spriteBatch.Draw(image5, new Vector2(10f, 200f), new Rectangle(128, 32, 32, 32), Color.White);
                     spriteBatch.DrawString(Police, Information[1, 0] + "/" + Principal.ListeCoutCristaux[Information[0, 0]], new Vector2(50f, 205f), Color.Gold);
 
                     AffBonus(10, 240, 1, 0, Animation, spriteBatch);
@@ -1622,8 +1609,8 @@ namespace BomberMaze
                     AffBonus(10, 275, 2, 0, Animation, spriteBatch);
                     // The stored value is divided by 200 for display. For example, 300 shows as
                     // 1.5.
-                    float num7 = (float)Information[3, 0] / 200f;
-                    spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 20, 0) + num7, new Vector2(50f, 280f), Color.Gold);
+                    float vitesse = Information[3, 0] / 200f;
+                    spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 20, 0) + vitesse, new Vector2(50f, 280f), Color.Gold);
 
                     AffBonus(10, 310, 6, 0, Animation, spriteBatch);
                     spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 8, 0) + ": " + Information[4, 0], new Vector2(50f, 315f), Color.Gold);
@@ -1665,72 +1652,71 @@ namespace BomberMaze
                 case 25:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image2, new Vector2(100f, 160f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image2, new Vector2(100f, 160f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(100f, 190f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(100f, 190f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 3)
-                        num1 = 125;
-                    spriteBatch.Draw(image4, new Vector2(100f, 220f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image4, new Vector2(100f, 220f), new Color(couleur, couleur, couleur));
                     break;
                 case 26:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image2, new Vector2(100f, 160f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image2, new Vector2(100f, 160f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(100f, 190f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(100f, 190f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 3)
-                        num1 = 125;
-                    spriteBatch.Draw(image4, new Vector2(100f, 220f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image4, new Vector2(100f, 220f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 4)
-                        num1 = 125;
-                    spriteBatch.Draw(image5, new Vector2(100f, 250f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image5, new Vector2(100f, 250f), new Color(couleur, couleur, couleur));
                     break;
                 case 27:
-                    int index8;
                     switch ((Animation / 6) % 8)
                     {
                         case 0:
                         case 1:
-                            index8 = 1;
+                            imageMarche = 1;
                             break;
                         case 2:
                         case 3:
-                            index8 = 2;
+                            imageMarche = 2;
                             break;
                         case 4:
                         case 5:
-                            index8 = 1;
+                            imageMarche = 1;
                             break;
                         case 6:
                         case 7:
-                            index8 = 0;
+                            imageMarche = 0;
                             break;
                         default:
-                            index8 = 0;
+                            imageMarche = 0;
                             break;
                     }
                     // Rows 0 and 1 of Information hold 0-based world and level numbers, which are
                     // shown 1-based.
-                    int num8 = (int)Information[0, 0] + 1;
-                    int num9 = (int)Information[1, 0] + 1;
+                    int monde = (int)Information[0, 0] + 1;
+                    int niveau = (int)Information[1, 0] + 1;
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
-                    spriteBatch.Draw(image2, new Vector2(16f, 132f), new Rectangle?(new Rectangle(256, (num8 - 1) * 32, 32, 32)), Color.White);
-                    spriteBatch.Draw(image2, new Vector2(48f, 132f), new Rectangle?(new Rectangle(288, (num8 - 1) * 32, 32, 32)), Color.White);
-                    spriteBatch.Draw(image2, new Vector2(16f, 164f), new Rectangle?(new Rectangle(0, (num8 - 1) * 32, 32, 32)), Color.White);
-                    spriteBatch.Draw(image2, new Vector2(48f, 164f), new Rectangle?(new Rectangle(160, (num8 - 1) * 32, 32, 32)), Color.White);
-                    spriteBatch.Draw(image3, new Vector2(20f, 216f), new Rectangle?(new Rectangle(index8 * 32, Principal.ListeAffiniteMonde[Information[0, 0]] * 32, 32, 32)), Color.White);
-                    spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 6, 0) + " " + num8 + "   " + dataTexte.LigneTexte(0, 7, 0) + " " + num9, new Vector2(85f, 130f), Color.Gold);
-                    spriteBatch.DrawString(Police, NomMonde(num8), new Vector2(85f, 170f), Color.Gold);
-                    spriteBatch.DrawString(Police, NomAffiniteMonde(num8), new Vector2(60f, 220f), Color.Gold);
+                    spriteBatch.Draw(image2, new Vector2(16f, 132f), new Rectangle(256, (monde - 1) * 32, 32, 32), Color.White);
+                    spriteBatch.Draw(image2, new Vector2(48f, 132f), new Rectangle(288, (monde - 1) * 32, 32, 32), Color.White);
+                    spriteBatch.Draw(image2, new Vector2(16f, 164f), new Rectangle(0, (monde - 1) * 32, 32, 32), Color.White);
+                    spriteBatch.Draw(image2, new Vector2(48f, 164f), new Rectangle(160, (monde - 1) * 32, 32, 32), Color.White);
+                    spriteBatch.Draw(image3, new Vector2(20f, 216f), new Rectangle(imageMarche * 32, Principal.ListeAffiniteMonde[Information[0, 0]] * 32, 32, 32), Color.White);
+                    spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 6, 0) + " " + monde + "   " + dataTexte.LigneTexte(0, 7, 0) + " " + niveau, new Vector2(85f, 130f), Color.Gold);
+                    spriteBatch.DrawString(Police, NomMonde(monde), new Vector2(85f, 170f), Color.Gold);
+                    spriteBatch.DrawString(Police, NomAffiniteMonde(monde), new Vector2(60f, 220f), Color.Gold);
                     spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 21, 0) + AffTempsJeu((int)Information[2, 0]), new Vector2(20f, 250f), Color.Gold);
                     if (Information[3, 0] == 1L)
                         spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 22, 0) + dataTexte.LigneTexte(0, 13, 0), new Vector2(20f, 280f), Color.Gold);
@@ -1746,127 +1732,126 @@ namespace BomberMaze
                         spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 10, 0), new Vector2(20f, 300f), Color.Gold);
                     break;
                 case 28:
-                    int index9;
                     switch ((Animation / 6) % 8)
                     {
                         case 0:
                         case 1:
-                            index9 = 1;
+                            imageMarche = 1;
                             break;
                         case 2:
                         case 3:
-                            index9 = 2;
+                            imageMarche = 2;
                             break;
                         case 4:
                         case 5:
-                            index9 = 1;
+                            imageMarche = 1;
                             break;
                         case 6:
                         case 7:
-                            index9 = 0;
+                            imageMarche = 0;
                             break;
                         default:
-                            index9 = 0;
+                            imageMarche = 0;
                             break;
                     }
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     // Nombre is the 0-based character id on this screen. Its sprite, name, power,
                     // cost and portrait all index with it directly.
-                    spriteBatch.Draw(image2, new Vector2(40f, 100f), new Rectangle?(new Rectangle(Nombre % 10 * 96 + index9 * 32, Nombre / 10 * 128, 32, 32)), Color.White);
+                    spriteBatch.Draw(image2, new Vector2(40f, 100f), new Rectangle(Nombre % 10 * 96 + imageMarche * 32, Nombre / 10 * 128, 32, 32), Color.White);
                     spriteBatch.DrawString(Police, NomPerso(Nombre), new Vector2(80f, 100f), Color.Gold);
                     spriteBatch.DrawString(Police, NomAffinitePerso(Nombre + 1), new Vector2(80f, 135f), Color.Gold);
-                    spriteBatch.Draw(image3, new Vector2(40f, 143f), new Rectangle?(new Rectangle(index9 * 32, Principal.ListeAffinitePerso[Nombre] * 32, 32, 32)), Color.White);
+                    spriteBatch.Draw(image3, new Vector2(40f, 143f), new Rectangle(imageMarche * 32, Principal.ListeAffinitePerso[Nombre] * 32, 32, 32), Color.White);
                     spriteBatch.DrawString(Police, NomPouvoirPerso(Nombre), new Vector2(80f, 160f), Color.Gold);
-                    spriteBatch.Draw(image5, new Vector2(40f, 180f), new Rectangle?(new Rectangle(128, 32, 32, 32)), Color.White);
+                    spriteBatch.Draw(image5, new Vector2(40f, 180f), new Rectangle(128, 32, 32, 32), Color.White);
                     spriteBatch.DrawString(Police, "-" + Principal.ListeCoutCristaux[Nombre], new Vector2(80f, 185f), Color.Gold);
                     PortraitPerso(200, 76, Nombre, spriteBatch, image6);
                     BiblioPerso(spriteBatch);
                     break;
                 case 29:
-                    AffTouches(couleurG, num1, spriteBatch);
+                    AffTouches(couleurG, couleur, spriteBatch);
                     break;
                 case 30:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image2, new Vector2(100f, 130f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image2, new Vector2(100f, 130f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(100f, 160f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(100f, 160f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 3)
-                        num1 = 125;
-                    spriteBatch.Draw(image4, new Vector2(100f, 190f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image4, new Vector2(100f, 190f), new Color(couleur, couleur, couleur));
                     break;
                 case 31:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image2, new Vector2(100f, 200f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image2, new Vector2(100f, 200f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(100f, 240f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(100f, 240f), new Color(couleur, couleur, couleur));
                     break;
                 case 32:
-                    num3 = selection - 1;
+                    idClasse = selection - 1;
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     // The class icons are 32x32 cells, 10 per row. The ring covers 31 classes, so
                     // neighbours wrap by 31.
-                    spriteBatch.Draw(image2, new Vector2(140 - Anime, 142f), new Rectangle?(new Rectangle(num3 % 10 * 32, num3 / 10 * 32, 32, 32)), new Color(num1, num1, num1));
-                    if (num3 > Information[0, 1] + 1)
+                    spriteBatch.Draw(image2, new Vector2(140 - Anime, 142f), new Rectangle(idClasse % 10 * 32, idClasse / 10 * 32, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idClasse > Information[0, 1] + 1)
                         spriteBatch.Draw(image3, new Vector2(140 - Anime, 142f), Color.White);
                     spriteBatch.DrawString(PoliceTitre, dataTexte.LigneTexte(0, 29, 0) + joueur.ToString(), new Vector2(60f, 70f), Color.Gold);
-                    num1 = 125;
-                    num3 = selection - 2;
-                    if (num3 < 0)
-                        num3 += 31;
-                    spriteBatch.Draw(image2, new Vector2(100 - Anime, 142f), new Rectangle?(new Rectangle(num3 % 10 * 32, num3 / 10 * 32, 32, 32)), new Color(num1, num1, num1));
-                    if (num3 > Information[0, 1] + 1)
-                        spriteBatch.Draw(image3, new Vector2(100 - Anime, 142f), new Color(num1, num1, num1));
-                    num3 = selection - 3;
-                    if (num3 < 0)
-                        num3 += 31;
-                    spriteBatch.Draw(image2, new Vector2(60 - Anime, 142f), new Rectangle?(new Rectangle(num3 % 10 * 32, num3 / 10 * 32, 32, 32)), new Color(num1, num1, num1));
-                    if (num3 > Information[0, 1] + 1)
-                        spriteBatch.Draw(image3, new Vector2(60 - Anime, 142f), new Color(num1, num1, num1));
-                    num3 = selection - 4;
-                    if (num3 < 0)
-                        num3 += 31;
-                    spriteBatch.Draw(image2, new Vector2(20 - Anime, 142f), new Rectangle?(new Rectangle(num3 % 10 * 32, num3 / 10 * 32, 32, 32)), new Color(num1, num1, num1));
-                    if (num3 > Information[0, 1] + 1)
-                        spriteBatch.Draw(image3, new Vector2(20 - Anime, 142f), new Color(num1, num1, num1));
-                    num3 = selection;
-                    if (num3 > 30)
-                        num3 -= 31;
-                    spriteBatch.Draw(image2, new Vector2(180 - Anime, 142f), new Rectangle?(new Rectangle(num3 % 10 * 32, num3 / 10 * 32, 32, 32)), new Color(num1, num1, num1));
-                    if (num3 > Information[0, 1] + 1)
-                        spriteBatch.Draw(image3, new Vector2(180 - Anime, 142f), new Color(num1, num1, num1));
-                    num3 = selection + 1;
-                    if (num3 > 30)
-                        num3 -= 31;
-                    spriteBatch.Draw(image2, new Vector2(220 - Anime, 142f), new Rectangle?(new Rectangle(num3 % 10 * 32, num3 / 10 * 32, 32, 32)), new Color(num1, num1, num1));
-                    if (num3 > Information[0, 1] + 1)
-                        spriteBatch.Draw(image3, new Vector2(220 - Anime, 142f), new Color(num1, num1, num1));
-                    num3 = selection + 2;
-                    if (num3 > 30)
-                        num3 -= 31;
-                    spriteBatch.Draw(image2, new Vector2(260 - Anime, 142f), new Rectangle?(new Rectangle(num3 % 10 * 32, num3 / 10 * 32, 32, 32)), new Color(num1, num1, num1));
-                    if (num3 > Information[0, 1] + 1)
-                        spriteBatch.Draw(image3, new Vector2(260 - Anime, 142f), new Color(num1, num1, num1));
-                    num3 = selection - 5;
-                    if (num3 < 0)
-                        num3 += 31;
-                    spriteBatch.Draw(image2, new Vector2(-20 - Anime, 142f), new Rectangle?(new Rectangle(num3 % 10 * 32, num3 / 10 * 32, 32, 32)), new Color(num1, num1, num1));
-                    if (num3 > Information[0, 1] + 1)
-                        spriteBatch.Draw(image3, new Vector2(-20 - Anime, 142f), new Color(num1, num1, num1));
-                    num3 = selection + 3;
-                    if (num3 > 30)
-                        num3 -= 31;
-                    spriteBatch.Draw(image2, new Vector2(300 - Anime, 142f), new Rectangle?(new Rectangle(num3 % 10 * 32, num3 / 10 * 32, 32, 32)), new Color(num1, num1, num1));
-                    if (num3 > Information[0, 1] + 1)
-                        spriteBatch.Draw(image3, new Vector2(300 - Anime, 142f), new Color(num1, num1, num1));
+                    couleur = 125;
+                    idClasse = selection - 2;
+                    if (idClasse < 0)
+                        idClasse += Principal.MAXCLASSES;
+                    spriteBatch.Draw(image2, new Vector2(100 - Anime, 142f), new Rectangle(idClasse % 10 * 32, idClasse / 10 * 32, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idClasse > Information[0, 1] + 1)
+                        spriteBatch.Draw(image3, new Vector2(100 - Anime, 142f), new Color(couleur, couleur, couleur));
+                    idClasse = selection - 3;
+                    if (idClasse < 0)
+                        idClasse += Principal.MAXCLASSES;
+                    spriteBatch.Draw(image2, new Vector2(60 - Anime, 142f), new Rectangle(idClasse % 10 * 32, idClasse / 10 * 32, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idClasse > Information[0, 1] + 1)
+                        spriteBatch.Draw(image3, new Vector2(60 - Anime, 142f), new Color(couleur, couleur, couleur));
+                    idClasse = selection - 4;
+                    if (idClasse < 0)
+                        idClasse += Principal.MAXCLASSES;
+                    spriteBatch.Draw(image2, new Vector2(20 - Anime, 142f), new Rectangle(idClasse % 10 * 32, idClasse / 10 * 32, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idClasse > Information[0, 1] + 1)
+                        spriteBatch.Draw(image3, new Vector2(20 - Anime, 142f), new Color(couleur, couleur, couleur));
+                    idClasse = selection;
+                    if (idClasse >= Principal.MAXCLASSES)
+                        idClasse -= Principal.MAXCLASSES;
+                    spriteBatch.Draw(image2, new Vector2(180 - Anime, 142f), new Rectangle(idClasse % 10 * 32, idClasse / 10 * 32, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idClasse > Information[0, 1] + 1)
+                        spriteBatch.Draw(image3, new Vector2(180 - Anime, 142f), new Color(couleur, couleur, couleur));
+                    idClasse = selection + 1;
+                    if (idClasse >= Principal.MAXCLASSES)
+                        idClasse -= Principal.MAXCLASSES;
+                    spriteBatch.Draw(image2, new Vector2(220 - Anime, 142f), new Rectangle(idClasse % 10 * 32, idClasse / 10 * 32, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idClasse > Information[0, 1] + 1)
+                        spriteBatch.Draw(image3, new Vector2(220 - Anime, 142f), new Color(couleur, couleur, couleur));
+                    idClasse = selection + 2;
+                    if (idClasse >= Principal.MAXCLASSES)
+                        idClasse -= Principal.MAXCLASSES;
+                    spriteBatch.Draw(image2, new Vector2(260 - Anime, 142f), new Rectangle(idClasse % 10 * 32, idClasse / 10 * 32, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idClasse > Information[0, 1] + 1)
+                        spriteBatch.Draw(image3, new Vector2(260 - Anime, 142f), new Color(couleur, couleur, couleur));
+                    idClasse = selection - 5;
+                    if (idClasse < 0)
+                        idClasse += Principal.MAXCLASSES;
+                    spriteBatch.Draw(image2, new Vector2(-20 - Anime, 142f), new Rectangle(idClasse % 10 * 32, idClasse / 10 * 32, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idClasse > Information[0, 1] + 1)
+                        spriteBatch.Draw(image3, new Vector2(-20 - Anime, 142f), new Color(couleur, couleur, couleur));
+                    idClasse = selection + 3;
+                    if (idClasse >= Principal.MAXCLASSES)
+                        idClasse -= Principal.MAXCLASSES;
+                    spriteBatch.Draw(image2, new Vector2(300 - Anime, 142f), new Rectangle(idClasse % 10 * 32, idClasse / 10 * 32, 32, 32), new Color(couleur, couleur, couleur));
+                    if (idClasse > Information[0, 1] + 1)
+                        spriteBatch.Draw(image3, new Vector2(300 - Anime, 142f), new Color(couleur, couleur, couleur));
                     InfoClasse(selection - 1, spriteBatch);
                     break;
                 case 33:
@@ -1880,92 +1865,92 @@ namespace BomberMaze
                     spriteBatch.DrawString(Police, Texte[6], new Vector2(208f, 283f), Color.Gold);
                     spriteBatch.DrawString(Police, Texte[7], new Vector2(208f, 313f), Color.Gold);
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image2, new Vector2(100f, 100f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image2, new Vector2(100f, 100f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(100f, 130f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(100f, 130f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 3)
-                        num1 = 125;
-                    spriteBatch.Draw(image4, new Vector2(100f, 160f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image4, new Vector2(100f, 160f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 4)
-                        num1 = 125;
-                    spriteBatch.Draw(image5, new Vector2(100f, 190f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image5, new Vector2(100f, 190f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 5)
-                        num1 = 125;
-                    spriteBatch.Draw(image6, new Vector2(100f, 220f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image6, new Vector2(100f, 220f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 6)
-                        num1 = 125;
-                    spriteBatch.Draw(image7, new Vector2(100f, 250f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image7, new Vector2(100f, 250f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 7)
-                        num1 = 125;
-                    spriteBatch.Draw(image8, new Vector2(100f, 280f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image8, new Vector2(100f, 280f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 8)
-                        num1 = 125;
-                    spriteBatch.Draw(image9, new Vector2(100f, 310f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image9, new Vector2(100f, 310f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 9)
-                        num1 = 125;
-                    spriteBatch.Draw(image10, new Vector2(100f, 340f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image10, new Vector2(100f, 340f), new Color(couleur, couleur, couleur));
                     break;
                 case 34:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image2, new Vector2(100f, 150f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image2, new Vector2(100f, 150f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(100f, 185f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(100f, 185f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 3)
-                        num1 = 125;
-                    spriteBatch.Draw(image4, new Vector2(100f, 215f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image4, new Vector2(100f, 215f), new Color(couleur, couleur, couleur));
                     break;
                 case 35:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     spriteBatch.DrawString(Police, Texte[0], new Vector2(205f, 153f), Color.Gold);
                     spriteBatch.DrawString(Police, Texte[1], new Vector2(205f, 213f), Color.Gold);
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image2, new Vector2(100f, 150f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image2, new Vector2(100f, 150f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(100f, 180f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(100f, 180f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 3)
-                        num1 = 125;
-                    spriteBatch.Draw(image4, new Vector2(100f, 210f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image4, new Vector2(100f, 210f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 4)
-                        num1 = 125;
-                    spriteBatch.Draw(image5, new Vector2(100f, 240f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image5, new Vector2(100f, 240f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 5)
-                        num1 = 125;
-                    spriteBatch.Draw(image6, new Vector2(100f, 270f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image6, new Vector2(100f, 270f), new Color(couleur, couleur, couleur));
                     break;
                 case 36:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image2, new Vector2(100f, 150f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image2, new Vector2(100f, 150f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(100f, 185f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(100f, 185f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 3)
-                        num1 = 125;
-                    spriteBatch.Draw(image4, new Vector2(100f, 215f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image4, new Vector2(100f, 215f), new Color(couleur, couleur, couleur));
                     break;
                 case 37:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
@@ -1974,24 +1959,24 @@ namespace BomberMaze
                     spriteBatch.DrawString(Police, Texte[2], new Vector2(205f, 213f), Color.Gold);
                     spriteBatch.DrawString(Police, Texte[3], new Vector2(205f, 243f), Color.Gold);
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image2, new Vector2(100f, 150f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image2, new Vector2(100f, 150f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(100f, 180f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(100f, 180f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 3)
-                        num1 = 125;
-                    spriteBatch.Draw(image4, new Vector2(100f, 210f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image4, new Vector2(100f, 210f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 4)
-                        num1 = 125;
-                    spriteBatch.Draw(image5, new Vector2(100f, 240f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image5, new Vector2(100f, 240f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 5)
-                        num1 = 125;
-                    spriteBatch.Draw(image6, new Vector2(100f, 270f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image6, new Vector2(100f, 270f), new Color(couleur, couleur, couleur));
                     break;
                 case 38:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
@@ -1999,19 +1984,19 @@ namespace BomberMaze
                     spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 32, 0) + " " + Texte[1] + "/" + Texte[2], new Vector2(20f, 160f), Color.Gold);
                     // The experience bar is 289 px wide at full progress. Its width is Texte[1] /
                     // Texte[2] of that, and both strings must be numeric.
-                    spriteBatch.Draw(image2, new Vector2(22f, 185f), new Rectangle?(new Rectangle(0, 0, (int)(289.0 * (Convert.ToInt32(Texte[1]) / (double)Convert.ToInt32(Texte[2]))), 6)), Color.White);
+                    spriteBatch.Draw(image2, new Vector2(22f, 185f), new Rectangle(0, 0, (int)(289.0 * (Convert.ToInt32(Texte[1]) / (double)Convert.ToInt32(Texte[2]))), 6), Color.White);
                     spriteBatch.Draw(image4, new Vector2(20f, 183f), Color.White);
                     spriteBatch.DrawString(Police, "1 " + dataTexte.LigneTexte(0, 4, 0) + ": " + dataTexte.LigneTexte(0, 6, 0) + " " + Texte[3] + "/" + 19 + " " + dataTexte.LigneTexte(0, 3, 0), new Vector2(20f, 215f), Color.Gold);
                     // Each world reached adds 10 px out of 19 worlds in total. Texte[3] and
                     // Texte[4] must be numeric.
-                    spriteBatch.Draw(image3, new Vector2(22f, 240f), new Rectangle?(new Rectangle(0, 0, 10 * Convert.ToInt32(Texte[3]), 6)), Color.White);
+                    spriteBatch.Draw(image3, new Vector2(22f, 240f), new Rectangle(0, 0, 10 * Convert.ToInt32(Texte[3]), 6), Color.White);
                     spriteBatch.Draw(image5, new Vector2(20f, 238f), Color.White);
                     spriteBatch.DrawString(Police, "2 " + dataTexte.LigneTexte(0, 4, 0) + ": " + dataTexte.LigneTexte(0, 6, 0) + " " + Texte[4] + "/" + 19 + " " + dataTexte.LigneTexte(0, 3, 0), new Vector2(20f, 270f), Color.Gold);
-                    spriteBatch.Draw(image3, new Vector2(22f, 295f), new Rectangle?(new Rectangle(0, 0, 10 * Convert.ToInt32(Texte[4]), 6)), Color.White);
+                    spriteBatch.Draw(image3, new Vector2(22f, 295f), new Rectangle(0, 0, 10 * Convert.ToInt32(Texte[4]), 6), Color.White);
                     spriteBatch.Draw(image5, new Vector2(20f, 293f), Color.White);
-                    spriteBatch.DrawString(Police, dataTexte.LigneTexte(1, 21, 1) + ": " + Nombre + "/" + 60, new Vector2(20f, 325f), Color.Gold);
+                    spriteBatch.DrawString(Police, dataTexte.LigneTexte(1, 21, 1) + ": " + Nombre + "/" + Principal.NBRMAXSUCCES, new Vector2(20f, 325f), Color.Gold);
                     // The achievement bar is 200 px for all 60 achievements.
-                    spriteBatch.Draw(image3, new Vector2(22f, 350f), new Rectangle?(new Rectangle(0, 0, (int)(200f * (Nombre / 60f)), 6)), Color.White);
+                    spriteBatch.Draw(image3, new Vector2(22f, 350f), new Rectangle(0, 0, (int)(200f * (Nombre / (float)Principal.NBRMAXSUCCES)), 6), Color.White);
                     spriteBatch.Draw(image5, new Vector2(20f, 349f), Color.White);
                     // The bonus shown is 2 % per level above the first. For example, level 6 gives
                     // +10 %.
@@ -2024,12 +2009,12 @@ namespace BomberMaze
                 case 39:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
                     if (selection != 1)
-                        num1 = 125;
-                    spriteBatch.Draw(image2, new Vector2(100f, 185f), new Color(num1, num1, num1));
-                    num1 = 255;
+                        couleur = 125;
+                    spriteBatch.Draw(image2, new Vector2(100f, 185f), new Color(couleur, couleur, couleur));
+                    couleur = 255;
                     if (selection != 2)
-                        num1 = 125;
-                    spriteBatch.Draw(image3, new Vector2(100f, 215f), new Color(num1, num1, num1));
+                        couleur = 125;
+                    spriteBatch.Draw(image3, new Vector2(100f, 215f), new Color(couleur, couleur, couleur));
                     break;
                 case 40:
                     spriteBatch.Draw(image1, new Vector2(0f, 0f), Color.White);
@@ -2057,13 +2042,13 @@ namespace BomberMaze
         /// </summary>
         private int NbrSuccesTerminer()
         {
-            int num1 = 0;
-            for (int index = 0; index < 60; ++index)
+            int nbr = 0;
+            for (int index = 0; index < Principal.NBRMAXSUCCES; ++index)
             {
                 if (ListeScuces[index] == Principal.ListeMaxSucces[index])
-                    ++num1;
+                    ++nbr;
             }
-            return num1;
+            return nbr;
         }
         private string DrawSucCondition(int id)
         {
@@ -2076,49 +2061,49 @@ namespace BomberMaze
         /// </summary>
         private void DrawSucces(int y, int id, SpriteBatch spriteBatch)
         {
-            float num = 0.0f;
+            float pourcentage = 0.0f;
             y -= Anime;
-            string text2 = dataTexte.LigneTexte(9, id, 0);
+            string titre = dataTexte.LigneTexte(9, id, 0);
             // Completion is kept to one decimal place: integer division on a value scaled by 1000,
             // then a divide by 10. For example, 7 of 30 gives 7000 / 30 = 233, shown as 23.3. The
             // multiply is done in long so large counters do not overflow.
-            num = (int)((ListeScuces[id] * 1000L) / Principal.ListeMaxSucces[id]) / 10f;
+            pourcentage = (int)((ListeScuces[id] * 1000L) / Principal.ListeMaxSucces[id]) / 10f;
             // The exact value 100 is only reached when the counter equals its maximum, because the
             // integer division truncates. That is the same test NbrSuccesTerminer uses, so the
             // "done" rendering and the completed count agree.
-            if (num == 100.0)
+            if (pourcentage == 100.0)
             {
                 spriteBatch.Draw(image2, new Vector2(60f, y + 27), Color.White);
                 spriteBatch.Draw(image2, new Vector2(60f, y + 27), Color.Green);
-                spriteBatch.DrawString(Police, text2, new Vector2(60f, y), Color.Gold);
+                spriteBatch.DrawString(Police, titre, new Vector2(60f, y), Color.Gold);
                 spriteBatch.DrawString(Police, dataTexte.LigneTexte(0, 3, 0) + "!", new Vector2(60f, y + 20), Color.Green);
-                spriteBatch.Draw(image4, new Vector2(28f, y + 10), new Rectangle?(new Rectangle((id % 10) * 32, (id / 10) * 32, 32, 32)), Color.White);
+                spriteBatch.Draw(image4, new Vector2(28f, y + 10), new Rectangle((id % 10) * 32, (id / 10) * 32, 32, 32), Color.White);
             }
             else
             {
-                Color color = Color.White;
+                Color couleur = Color.White;
                 // The thresholds are checked from high to low, so the last matching one wins:
                 // below 20 % is red and 20–39 % is orange-red.
-                if (num < 100.0)
-                    color = Color.YellowGreen;
-                if (num < 80.0)
-                    color = Color.Yellow;
-                if (num < 60.0)
-                    color = Color.Orange;
-                if (num < 40.0)
-                    color = Color.OrangeRed;
-                if (num < 20.0)
-                    color = Color.Red;
+                if (pourcentage < 100.0)
+                    couleur = Color.YellowGreen;
+                if (pourcentage < 80.0)
+                    couleur = Color.Yellow;
+                if (pourcentage < 60.0)
+                    couleur = Color.Orange;
+                if (pourcentage < 40.0)
+                    couleur = Color.OrangeRed;
+                if (pourcentage < 20.0)
+                    couleur = Color.Red;
                 spriteBatch.Draw(image2, new Vector2(60f, y + 27), Color.White);
                 // The bar width is 2 + 2 px per whole percent. For example, 23.3 % gives 2 + 23 *
                 // 2 = 48 px. The fractional part is dropped by the (int) cast.
-                spriteBatch.Draw(image2, new Vector2(60f, y + 27), new Rectangle?(new Rectangle(0, 0, 2 + (int)num * 2, 12)), color);
-                spriteBatch.Draw(image2, new Vector2(60f, y + 27), new Rectangle?(new Rectangle(0, 0, 2 + (int)num * 2, 12)), color);
-                spriteBatch.DrawString(Police, text2, new Vector2(60f, y), Color.DarkOrange);
-                spriteBatch.DrawString(Police, num + "%", new Vector2(60f, y + 20), Color.Red);
+                spriteBatch.Draw(image2, new Vector2(60f, y + 27), new Rectangle(0, 0, 2 + (int)pourcentage * 2, 12), couleur);
+                spriteBatch.Draw(image2, new Vector2(60f, y + 27), new Rectangle(0, 0, 2 + (int)pourcentage * 2, 12), couleur);
+                spriteBatch.DrawString(Police, titre, new Vector2(60f, y), Color.DarkOrange);
+                spriteBatch.DrawString(Police, pourcentage + "%", new Vector2(60f, y + 20), Color.Red);
                 // Entries not yet completed draw their icon with a dark, mostly transparent tint
                 // instead of white.
-                spriteBatch.Draw(image4, new Vector2(28f, y + 10), new Rectangle?(new Rectangle((id % 10) * 32, (id / 10) * 32, 32, 32)), new Color(50, 50, 50, 25));
+                spriteBatch.Draw(image4, new Vector2(28f, y + 10), new Rectangle((id % 10) * 32, (id / 10) * 32, 32, 32), new Color(50, 50, 50, 25));
             }
         }
     }
