@@ -426,20 +426,20 @@ namespace BomberMaze
                 {
 
                     if (bouclier)
-                        spriteBatch.Draw(ImageBouclier, new Vector2(Xpos - XEcran - 9, Ypos - YEcran - NBRACC), new Rectangle(AnimationBouclier / 4 * 50, 0, 50, 50), Color.White);
+                        spriteBatch.Draw(ImageBouclier, new Vector2(Xpos - XEcran - 9, Ypos - YEcran - 12), new Rectangle(AnimationBouclier / 4 * 50, 0, 50, 50), Color.White);
 
                     if (Aquabulle)
-                        spriteBatch.Draw(bulles, new Vector2(Xpos - XEcran - 9, Ypos - YEcran - NBRACC), new Rectangle(XcasePerso * 50, 0, 50, 50), Color.White);
+                        spriteBatch.Draw(bulles, new Vector2(Xpos - XEcran - 9, Ypos - YEcran - 12), new Rectangle(XcasePerso * 50, 0, 50, 50), Color.White);
 
                     if (AnnimationBulle > 0)
                     {
                         // The bubble plays frames 1 to 4 as the counter falls; each draw with
                         // overlays on advances it by one.
-                        spriteBatch.Draw(bulles, new Vector2(Xpos - XEcran - 9, Ypos - YEcran - NBRACC), new Rectangle((5 - AnnimationBulle) * 50, 0, 50, 50), Color.White);
+                        spriteBatch.Draw(bulles, new Vector2(Xpos - XEcran - 9, Ypos - YEcran - 12), new Rectangle((5 - AnnimationBulle) * 50, 0, 50, 50), Color.White);
                         AnnimationBulle--;
                     }
                     if (ToucherBeni == true || AttClone == true || AttFusion == true)
-                        spriteBatch.Draw(ImageToucherBeni, new Vector2(Xpos - XEcran - 9, Ypos - YEcran - NBRACC), new Rectangle(AnimationPouvoirBeni / 4 * 50, 0, 50, 50), Color.White); //toucher beni
+                        spriteBatch.Draw(ImageToucherBeni, new Vector2(Xpos - XEcran - 9, Ypos - YEcran - 12), new Rectangle(AnimationPouvoirBeni / 4 * 50, 0, 50, 50), Color.White); //toucher beni
                 }
 
                 // The ice effect blinks on every third tick once TempsGlace is below 120.

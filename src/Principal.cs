@@ -196,7 +196,7 @@ namespace BomberMaze
             joueurDefinirTouche = 0;
             terrain.modFun = false;
             ChangerAff();
-            menu = new Menu(MAXCLASSES);
+            menu = new Menu(31);
             menu.Chargement(Content);
 
 
@@ -615,7 +615,7 @@ namespace BomberMaze
                             break;
                         case 6://Mondes
                             MenuOn = true;
-                            menu = new Menu(MONDEMAX);
+                            menu = new Menu(20);
                             menu.Chargement(Content);
                             break;
                         case -1:
@@ -774,7 +774,7 @@ namespace BomberMaze
                     else
                     {
                         MenuOn = true;
-                        menu = new Menu(NBRMAXPERSO);
+                        menu = new Menu(22);
                         menu.Chargement(Content);
                     }
                     break;
@@ -782,7 +782,7 @@ namespace BomberMaze
                     if (selection == -1)
                     {
                         MenuOn = true;
-                        menu = new Menu(NBRMAXPERSO);
+                        menu = new Menu(22);
                         menu.Chargement(Content);
                     }
                     switch (selection)
@@ -982,7 +982,7 @@ namespace BomberMaze
                             menu.Chargement(Content);
                             menu.selection = 1;
                         }
-                        else if (terrain.perso1.SuperPouvoir < TAILLEECRAN || selection - 2 > terrain.global.MondeMax)
+                        else if (terrain.perso1.SuperPouvoir < 10 || selection - 2 > terrain.global.MondeMax)
                         {
                             int x2 = selection;
                             menu = new Menu(18);
@@ -1038,7 +1038,7 @@ namespace BomberMaze
                             menu.Nombre = terrain.global.MondeMax;
                             menu.selection = terrain.perso1.TypePerso + 1;
                         }
-                        else if (terrain.perso2.SuperPouvoir < TAILLEECRAN || selection - 2 > terrain.global.MondeMax)
+                        else if (terrain.perso2.SuperPouvoir < 10 || selection - 2 > terrain.global.MondeMax)
                         {
                             int x2 = selection;
                             menu = new Menu(19);
@@ -1808,10 +1808,7 @@ namespace BomberMaze
                 DecalageOpening = TramblementOpening(DecalageOpening, tempsOpening - 174);
 
             spriteBatch.Draw(OpeningFond, new Vector2(DecalageOpening.X, DecalageOpening.Y), Color.White);
-            // TAILLEECRAN (10) and TAILLEMATRICE (21) serve here only as frame bounds for the logo
-            // zoom. NBRMAXSUCCES (60) plays the same role further down. Changing any of those
-            // constants for game reasons also shifts the timing of the opening.
-            if (TAILLEECRAN <= tempsOpening && tempsOpening <= TAILLEMATRICE)
+            if (10 <= tempsOpening && tempsOpening <= 21)
             {
                 #region Animation logo
                 if (tempsOpening >= 10 && tempsOpening <= 12)
@@ -1826,23 +1823,23 @@ namespace BomberMaze
                     spriteBatch.Draw(OpeningRalmerelX2, new Vector2(160 - OpeningRalmerelX2.Width / 2,
                                                                   130 - OpeningRalmerelX2.Height / 2),
                                                                     Color.White);
-                if (tempsOpening >= 19 && tempsOpening <= TAILLEMATRICE)
+                if (tempsOpening >= 19 && tempsOpening <= 21)
                     spriteBatch.Draw(OpeningRalmerelX15, new Vector2(160 - OpeningRalmerelX15.Width / 2,
                                                                   130 - OpeningRalmerelX15.Height / 2),
                                                                     Color.White);
                 #endregion
             }
-            else if (TAILLEMATRICE < tempsOpening)
+            else if (21 < tempsOpening)
                 spriteBatch.Draw(OpeningRalmerelX1, new Vector2(160 - OpeningRalmerelX1.Width / 2 + DecalageOpening.X,
                                                               130 - OpeningRalmerelX1.Height / 2 + DecalageOpening.Y),
                                                                     Color.White);
             // The zoom for the second line runs on frames 60 to 71 in steps of three: 60 to 62 is
             // X4, 63 to 65 is X3, 66 to 68 is X2 and 69 to 71 is X15. After frame 71 the still X1
             // image is drawn, and it shakes with the background.
-            if (NBRMAXSUCCES <= tempsOpening && tempsOpening <= 71)
+            if (60 <= tempsOpening && tempsOpening <= 71)
             {
                 #region Animation 'on a produit ca'
-                if (tempsOpening >= NBRMAXSUCCES && tempsOpening <= 62)
+                if (tempsOpening >= 60 && tempsOpening <= 62)
                     spriteBatch.Draw(OpeningProducX4, new Vector2(160 - OpeningProducX4.Width / 2,
                                                                   170 - OpeningProducX4.Height / 2),
                                                                     Color.White);
@@ -2029,7 +2026,7 @@ namespace BomberMaze
             // TempoUpdate loops from 0 to 599. The icon update below fires when it is 3 mod 10, so
             // once every 10 updates.
             TempoUpdate++;
-            TempoUpdate %= TEMPSCOMBO;
+            TempoUpdate %= 600;
 
             int EcranAffichNBrMonstre = 0;
 
@@ -2332,7 +2329,7 @@ namespace BomberMaze
                 // Acceleration is drawn against a full scale of 800. For example, 400 fills 145 of
                 // 291 px.
                 if (perso.Acceleration > 0)
-                    spriteBatch.Draw(BarreAcc, new Vector2(0, decalage + 300), new Rectangle(0, 0, (int)(291f * ((float)perso.Acceleration / 800f)), 5), Color.White);
+                    spriteBatch.Draw(BarreAcc, new Vector2(0, decalage + 300), new Rectangle(0, 0, (int)(291f * ((float)perso.Acceleration / Terrain.TEMPSMAXACC)), 5), Color.White);
 
                 // Flame power is shown as puissance - 1, at 16 px per step, capped at 18 steps
                 // (288 px) so the bar fits the 291 px strip.
@@ -2433,11 +2430,11 @@ namespace BomberMaze
                     // The full length of the penalty bar depends on player 1's difficulty.
                     // Difficulty 1 uses 1200 frames, difficulty 3 uses 300, and any other value
                     // uses 600. With difficulty 1 and 600 frames left, the bar is 48 px wide.
-                    int A = TEMPSCOMBO;
+                    int A = 10 * 60;
                     if (terrain.perso1.Difficultes == 1)
-                        A = TEMPSCOMBO * 2;
+                        A = 20 * 60;
                     else if (terrain.perso1.Difficultes == 3)
-                        A = TEMPSCOMBO / 2;
+                        A = 5 * 60;
 
                     float tempRestant = (float)perso.TempsMalus / (float)(A);
                     spriteBatch.Draw(BarreMalus, new Vector2(110, 8), Color.White);

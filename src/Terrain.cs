@@ -198,7 +198,7 @@ namespace BomberMaze
             {
                 LoadGlobal(fic);
                 if (global.ListeSucces == null)
-                    global.ListeSucces = new long[NBRMAXBONUS];
+                    global.ListeSucces = new long[Principal.NBRMAXSUCCES];
                 fic.Close();
             }
             #endregion
@@ -1011,7 +1011,7 @@ namespace BomberMaze
             /// </summary>
             int idAnime = 0;
             int i = 0;
-            while (i < 20 && idAnime == 0)
+            while (i < NBRMAXANIME && idAnime == 0)
             {
                 if (Animes[i] == null)
                     idAnime = i;
@@ -1060,7 +1060,7 @@ namespace BomberMaze
                     case 1:
                         //on Verifie si le joueur a pris tous les boosts
                         if (perso.BombePassante && perso.bouclier && perso.Boussole && perso.Carte && perso.Detonateur && perso.FlamePassente && perso.MurPassente &&
-                            perso.NbrBombeMax >= NBRMAXDIALOGUE && perso.puissance >= NBRMAXDIALOGUE && perso.VitessePerso > 5)
+                            perso.NbrBombeMax >= 10 && perso.puissance >= 10 && perso.VitessePerso > 5)
                             UpSucces(0);
 
                         if (Combo == nbrMonstre) //toute la map
@@ -1507,12 +1507,12 @@ namespace BomberMaze
                         if (joueur == 1)
                         {
                             perso2.MalusInverseTouche = true;
-                            perso2.TempsMalus = TEMPSCOMBO;
+                            perso2.TempsMalus = 10 * 60;
                         }
                         else
                         {
                             perso1.MalusInverseTouche = true;
-                            perso1.TempsMalus = TEMPSCOMBO;
+                            perso1.TempsMalus = 10 * 60;
                         }
                     }
                     break;
@@ -1565,16 +1565,16 @@ namespace BomberMaze
                         if (perso == perso1)
                         {
                             perso2.MalusTramblement = true;
-                            perso2.TempsMalus = TEMPSCOMBO;
+                            perso2.TempsMalus = 10 * 60;
                         }
                         else
                         {
                             perso1.MalusTramblement = true;
-                            perso1.TempsMalus = TEMPSCOMBO;
+                            perso1.TempsMalus = 10 * 60;
                         }
                     }
                     else
-                        TempsTramblard = TEMPSCOMBO;
+                        TempsTramblard = 10 * 60;
                     break;
                 case 14://Clone duplication joueur
                     perso.AttClone = true;
@@ -1687,7 +1687,7 @@ namespace BomberMaze
                             perso2.MalusBombeTemps = true;
                             perso2.MalusBmbeNonPosse = true;
                             perso2.MalusVitesse = true;
-                            perso2.TempsMalus = TEMPSCOMBO;
+                            perso2.TempsMalus = 10 * 60;
                             perso1.TempsInvinsible = 1200;
                         }
                         else
@@ -1697,7 +1697,7 @@ namespace BomberMaze
                             perso1.MalusVitesse = true;
                             perso1.MalusBmbeNonPosse = true;
                             perso1.MalusBombeTemps = true;
-                            perso1.TempsMalus = TEMPSCOMBO;
+                            perso1.TempsMalus = 10 * 60;
                             perso2.TempsInvinsible = 1200;
                         }
                     }
@@ -1785,7 +1785,7 @@ namespace BomberMaze
                     {
                         Score(8, 0);
                         Matrice[x, y] = 0;
-                        if (rnd.Next(10) < 4)
+                        if (rnd.Next(10) < PROBATOMBEBONUS)
                             NouveauBonus(x, y);
                     }
                 }
@@ -2250,7 +2250,7 @@ namespace BomberMaze
             {
                 int gain = (monstres[id].Type + 1) * (monstres[id].Type + 1);
 
-                NewTexteAnime(monstres[id].Xpos - 6, monstres[id].Ypos - 10, "+" + gain + "Exp", NBRMAXEVENTIMAGE);
+                NewTexteAnime(monstres[id].Xpos - 6, monstres[id].Ypos - 10, "+" + gain + "Exp", 30);
                 for (int i = 0; i < gain; i++)
                 {
                     NewItem(monstres[id].Xpos + 16, monstres[id].Ypos + 16, true, rnd.Next(8) + 10, perso1);
@@ -2709,7 +2709,7 @@ namespace BomberMaze
                     break;
             }
             Score(7, 0);
-            perso.TempsMalus = TEMPSCOMBO;
+            perso.TempsMalus = 10 * 60;
             if (perso1.Difficultes == 1)
                 perso.TempsMalus = 20 * 60;
             if (perso1.Difficultes == 3)
@@ -2834,7 +2834,7 @@ namespace BomberMaze
             if (modFun == false)
             {
 
-                NewTexteAnime(perso.Xpos - 6, perso.Ypos - 10, "+" + gain + "Exp", NBRMAXEVENTIMAGE);
+                NewTexteAnime(perso.Xpos - 6, perso.Ypos - 10, "+" + gain + "Exp", 30);
                 for (int i = 0; i < gain; i++)
                 {
                     NewItem(perso.Xpos + 16, perso.Ypos + 16, true, rnd.Next(8) + 10, perso);
@@ -3156,7 +3156,7 @@ namespace BomberMaze
                 if (TempsApparBonus == 0)
                 {
                     int x = 1, y = 1;
-                    TempsApparBonus = TEMPSCOMBO;
+                    TempsApparBonus = 10 * 60;
                     do
                     {
                         x = rnd.Next(20) + 1;
@@ -3192,8 +3192,8 @@ namespace BomberMaze
             /// </summary>
             Color couleur = Color.Violet;
             int type = 0;
-            for (int i = 0; i < NBRMAXLUCIOLE; i++)
-                for (int j = 0; j < NBRMAXLUCIOLE; j++)
+            for (int i = 0; i < Principal.TAILLEMATRICE; i++)
+                for (int j = 0; j < Principal.TAILLEMATRICE; j++)
                 {
                     switch (Matrice[i, j])
                     {
@@ -3257,8 +3257,8 @@ namespace BomberMaze
             /// </summary>
             Color couleur = Color.Violet;
             int type = 0;
-            for (int i = 0; i < NBRMAXLUCIOLE; i++)
-                for (int j = 0; j < NBRMAXLUCIOLE; j++)
+            for (int i = 0; i < Principal.TAILLEMATRICE; i++)
+                for (int j = 0; j < Principal.TAILLEMATRICE; j++)
                 {
                     switch (Matrice[i, j])
                     {
@@ -3458,7 +3458,7 @@ namespace BomberMaze
             {
                 Score(8, 0);
                 Matrice[x, y] = 0;
-                if (rnd.Next(10) < 4 || (rnd.Next(10) < 7 && modeDefi))
+                if (rnd.Next(10) < PROBATOMBEBONUS || (rnd.Next(10) < 7 && modeDefi))
                     NouveauBonus(x, y);
                 flammes[id].NoDegat = true;
                 for (int i = 0; i < NBRMAXFLAMME; i++)
@@ -3488,7 +3488,7 @@ namespace BomberMaze
 
                 }
                 //on detruit les bombes
-                for (int i = 0; i < 40; i++)
+                for (int i = 0; i < NBRMAXBOMBE; i++)
                 {
                     if (bombes[i] != null)
                     {
@@ -3690,7 +3690,7 @@ namespace BomberMaze
                     temps;
                     //on determine le numéro de la bombe ou le mettre
                     k = 0;
-                    while (k < 40 && numBombe == 0)
+                    while (k < NBRMAXBOMBE && numBombe == 0)
                     {
                         if (bombes[k] == null)
                             numBombe = k;
@@ -3722,7 +3722,7 @@ namespace BomberMaze
             /// <summary>
             /// Permet de detoner les bombes odres du joueur
             /// </summary>
-            for (int i = 0; i < 40; i++)
+            for (int i = 0; i < NBRMAXBOMBE; i++)
             {
                 if (bombes[i] != null)
                 {
@@ -3737,7 +3737,7 @@ namespace BomberMaze
             /// Permet de mettre fin aux bombes et de mettre à jour leur etat
             /// </summary>
             int i, j;
-            for (int k = 0; k < 40; k++)
+            for (int k = 0; k < NBRMAXBOMBE; k++)
             {
                 if (bombes[k] != null)
                 {
@@ -3802,7 +3802,7 @@ namespace BomberMaze
                 if (perso.ToucherBeni == true)
                 {
                     p.MalusBmbeNonPosse = true;
-                    p.TempsMalus = TEMPSCOMBO;
+                    p.TempsMalus = 10 * 60;
                     p.Annimal = true;
                     perso.ToucherBeni = false;
                 }
@@ -3901,9 +3901,9 @@ namespace BomberMaze
             /// <summary>
             /// Permet de passer le personnages en invinsible instentanement
             /// </summary>
-            perso.TempsInvinsible = TEMPSMAXACC;
+            perso.TempsInvinsible = 800;
             if (perso1.Difficultes == 1)
-                perso.TempsInvinsible = TEMPSCOMBO;
+                perso.TempsInvinsible = 600;
             if (perso1.Difficultes == 3)
                 perso.TempsInvinsible = 1200;
             IconeTempUpdate();
@@ -4039,7 +4039,7 @@ namespace BomberMaze
             {
                 NouvelleMusique(7);
                 SuccesVerification(5, perso);
-                perso.TempsAvApparition = TEMPSCOMBO;
+                perso.TempsAvApparition = 10 * 60;
                 perso.TempsMalus = 1;
                 if (modeDefi)
                     perso.TempsAvApparition = 150;
@@ -4113,7 +4113,7 @@ namespace BomberMaze
                 perso.bouclier = true;
                 perso.Boussole = true;
                 perso.SuperPouvoir = 256;
-                perso.TempsInvinsible = TEMPSCOMBO;
+                perso.TempsInvinsible = 10 * 60;
                 perso.vie = 30;
                 perso.VitessePerso = 4;
                 modFun = true;
@@ -4752,14 +4752,14 @@ namespace BomberMaze
             //on Charge la bonne image
             ChargeImageLvl();
             Sol = Content.Load<Texture2D>("Global/Sol");
-            Matrice = new int[NBRMAXLUCIOLE, NBRMAXLUCIOLE];
-            ImageLvl = new Color[NBRMAXLUCIOLE * NBRMAXLUCIOLE];
+            Matrice = new int[Principal.TAILLEMATRICE, Principal.TAILLEMATRICE];
+            ImageLvl = new Color[Principal.TAILLEMATRICE * Principal.TAILLEMATRICE];
             TextureLvl.GetData<Color>(ImageLvl); //image du lvl
 
             //on paramètre le niveau suivant l'image
             k = 0;
-            for (int j = 0; j < NBRMAXLUCIOLE; j++)
-                for (int i = 0; i < NBRMAXLUCIOLE; i++)
+            for (int j = 0; j < Principal.TAILLEMATRICE; j++)
+                for (int i = 0; i < Principal.TAILLEMATRICE; i++)
                 {
                     couleur = ImageLvl[k];
                     //on teste le couleur
@@ -4775,7 +4775,7 @@ namespace BomberMaze
                         perso2.Xpos = i * 32;
                         perso2.Ypos = j * 32;
                     }
-                    if (couleur.R == 255 && couleur.B == 255 && couleur.G == 255 && rnd.Next(100) < 20)
+                    if (couleur.R == 255 && couleur.B == 255 && couleur.G == 255 && rnd.Next(100) < PROBABLOC)
                     {
                         Matrice[i, j] = 5;//Mur
                     }
@@ -4810,16 +4810,16 @@ namespace BomberMaze
                     {
                         px = rnd.Next(19) + 1;
                         py = rnd.Next(19) + 1;
-                    } while (ImageLvl[px + py * 21].B != 255 || ImageLvl[px + py * 21].R != 255 || ImageLvl[px + py * 21].G != 255 || Matrice[px, py] != 0);
+                    } while (ImageLvl[px + py * Principal.TAILLEMATRICE].B != 255 || ImageLvl[px + py * Principal.TAILLEMATRICE].R != 255 || ImageLvl[px + py * Principal.TAILLEMATRICE].G != 255 || Matrice[px, py] != 0);
                     monstres[x] = new Monstre(px * 32, py * 32, rnd.Next(Lvl + 1) + Monde / 4);
                     monstres[x].ChargementMonstre(Content);
                 }
             }
             MonstreEnVie = nbrMonstre;
             bonus = new Bonus[NBRMAXBONUS];
-            bombes = new Bombe[40];
+            bombes = new Bombe[NBRMAXBOMBE];
             flammes = new Flamme[NBRMAXFLAMME];
-            Animes = new Animation[20];
+            Animes = new Animation[NBRMAXANIME];
             items = new Item[NBRMAXITEM];
             texteAnimes = new TexteAnime[NBRMAXTXTANIME];
             IconeBonusTemps = new int[NBRMAXICONEBONUSTEMP, 2];
@@ -4859,8 +4859,8 @@ namespace BomberMaze
             Color colorCercle = Color.White;
             if (TempsCercle > 0)
                 colorCercle = new Color(64, 64, 64);
-            for (int j = 0; j < NBRMAXLUCIOLE; j++)
-                for (int i = 0; i < NBRMAXLUCIOLE; i++)
+            for (int j = 0; j < Principal.TAILLEMATRICE; j++)
+                for (int i = 0; i < Principal.TAILLEMATRICE; i++)
                 {
                     type = Matrice[j, i];
                     if (disparaitreMalus)
@@ -4870,8 +4870,8 @@ namespace BomberMaze
                                 colorCercle);
                 }
             DrawAnime(spriteBatch, -XEcran + XTranblement + posScreenX, -YEcran + posScreenY, 1);
-            for (int j = 0; j < NBRMAXLUCIOLE; j++)
-                for (int i = 0; i < NBRMAXLUCIOLE; i++)
+            for (int j = 0; j < Principal.TAILLEMATRICE; j++)
+                for (int i = 0; i < Principal.TAILLEMATRICE; i++)
                 {
                     type = Matrice[j, i];
                     if (disparaitreMalus)
