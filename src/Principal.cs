@@ -984,11 +984,10 @@ namespace BomberMaze
                         }
                         else if (terrain.perso1.SuperPouvoir < 10 || selection - 2 > terrain.global.MondeMax)
                         {
-                            int x2 = selection;
                             menu = new Menu(18);
                             menu.Nombre = terrain.global.MondeMax;
                             menu.Chargement(Content);
-                            menu.selection = x2;
+                            menu.selection = selection;
                         }
                         else
                         {
@@ -1040,11 +1039,10 @@ namespace BomberMaze
                         }
                         else if (terrain.perso2.SuperPouvoir < 10 || selection - 2 > terrain.global.MondeMax)
                         {
-                            int x2 = selection;
                             menu = new Menu(19);
                             menu.Nombre = terrain.global.MondeMax;
                             menu.Chargement(Content);
-                            menu.selection = x2;
+                            menu.selection = selection;
                         }
                         else
                         {
@@ -2421,7 +2419,7 @@ namespace BomberMaze
                     // Combo bar width is 96 px × remaining time / TEMPSCOMBO. For example,
                     // TempsCombo 300 of 600 gives 48 px. The bar only shows once the combo is
                     // above 1.
-                    float tempRestant = (float)terrain.TempsCombo / (float)TEMPSCOMBO;
+                    float tempRestant = (float)terrain.TempsCombo / TEMPSCOMBO;
                     spriteBatch.Draw(BarreCombo, new Vector2(110, 0), Color.White);
                     spriteBatch.Draw(BarreComboActif, new Vector2(112, 2), new Rectangle(0, 0, (int)(96 * tempRestant), 4), Color.White);
                 }
@@ -2436,7 +2434,7 @@ namespace BomberMaze
                     else if (terrain.perso1.Difficultes == 3)
                         A = 5 * 60;
 
-                    float tempRestant = (float)perso.TempsMalus / (float)(A);
+                    float tempRestant = (float)perso.TempsMalus / A;
                     spriteBatch.Draw(BarreMalus, new Vector2(110, 8), Color.White);
                     spriteBatch.Draw(BarreMalusActif, new Vector2(112, 10), new Rectangle(0, 0, (int)(96 * tempRestant), 4), Color.White);
                 }

@@ -2878,7 +2878,7 @@ namespace BomberMaze
                     perso.puissance += 1;
                     break;
                 case 2:
-                    perso.VitessePerso += 1f / (float)perso.VitessePerso;
+                    perso.VitessePerso += 1f / perso.VitessePerso;
                     break;
                 case 3:
                     perso.Detonateur = true;
@@ -2969,16 +2969,16 @@ namespace BomberMaze
                     perso.puissance += 5;
                     break;
                 case 30:
-                    perso.VitessePerso += 1f / (float)perso.VitessePerso;
-                    perso.VitessePerso += 1f / (float)perso.VitessePerso;
-                    perso.VitessePerso += 1f / (float)perso.VitessePerso;
+                    perso.VitessePerso += 1f / perso.VitessePerso;
+                    perso.VitessePerso += 1f / perso.VitessePerso;
+                    perso.VitessePerso += 1f / perso.VitessePerso;
                     break;
                 case 31:
-                    perso.VitessePerso += 1f / (float)perso.VitessePerso;
-                    perso.VitessePerso += 1f / (float)perso.VitessePerso;
-                    perso.VitessePerso += 1f / (float)perso.VitessePerso;
-                    perso.VitessePerso += 1f / (float)perso.VitessePerso;
-                    perso.VitessePerso += 1f / (float)perso.VitessePerso;
+                    perso.VitessePerso += 1f / perso.VitessePerso;
+                    perso.VitessePerso += 1f / perso.VitessePerso;
+                    perso.VitessePerso += 1f / perso.VitessePerso;
+                    perso.VitessePerso += 1f / perso.VitessePerso;
+                    perso.VitessePerso += 1f / perso.VitessePerso;
                     break;
                 case 32:
                     BonusScore(perso);
@@ -3929,7 +3929,7 @@ namespace BomberMaze
                         if (Blocage(perso.Xpos / 32, perso.Ypos / 32, 1, perso) == false || Blocage((perso.Xpos + 32 - 1) / 32, perso.Ypos / 32, 1, perso) == false)//alignement
                         {
                             float dist = (perso.Xpos + 16) / 32 * 32 - perso.XVirtuel;
-                            if ((int)((float)perso.VitessePerso / 2f) > Math.Abs(dist))
+                            if ((int)(perso.VitessePerso / 2f) > Math.Abs(dist))
                                 perso.XVirtuel = (perso.Xpos + 16) / 32 * 32;
                             else
                                 perso.XVirtuel += Math.Sign(dist) * (perso.VitessePerso / 2f);
@@ -3950,7 +3950,7 @@ namespace BomberMaze
                         if (Blocage(perso.Xpos / 32, perso.Ypos / 32, 1, perso) == false || Blocage(perso.Xpos / 32, (perso.Ypos + 32 - 1) / 32, 1, perso) == false)//alignement
                         {
                             float dist = (perso.Ypos + 16) / 32 * 32 - perso.YVirtuel;
-                            if ((int)((float)perso.VitessePerso / 2f) > Math.Abs(dist))
+                            if ((int)(perso.VitessePerso / 2f) > Math.Abs(dist))
                                 perso.YVirtuel = (perso.Ypos + 16) / 32 * 32;
                             else
                                 perso.YVirtuel += Math.Sign(dist) * (perso.VitessePerso / 2f);
@@ -3971,7 +3971,7 @@ namespace BomberMaze
                         if (Blocage((perso.Xpos + 31) / 32, (perso.Ypos) / 32, 1, perso) == false || Blocage((perso.Xpos + 31) / 32, (perso.Ypos + 31) / 32, 1, perso) == false)//alignement
                         {
                             float dist = (perso.Ypos + 16) / 32 * 32 - perso.YVirtuel;
-                            if ((int)((float)perso.VitessePerso / 2f) > Math.Abs(dist))
+                            if ((int)(perso.VitessePerso / 2f) > Math.Abs(dist))
                                 perso.YVirtuel = (perso.Ypos + 16) / 32 * 32;
                             else
                                 perso.YVirtuel += Math.Sign(dist) * (perso.VitessePerso / 3f);
@@ -3992,7 +3992,7 @@ namespace BomberMaze
                         if (Blocage(perso.Xpos / 32, (perso.Ypos + 31) / 32, 1, perso) == false || Blocage((perso.Xpos + 31) / 32, (perso.Ypos + 31) / 32, 1, perso) == false)//alignement
                         {
                             float dist = (perso.Xpos + 16) / 32 * 32 - perso.XVirtuel;
-                            if ((int)((float)perso.VitessePerso / 2f) > Math.Abs(dist))
+                            if ((int)(perso.VitessePerso / 2f) > Math.Abs(dist))
                                 perso.XVirtuel = (perso.Xpos + 16) / 32 * 32;
                             else
                                 perso.XVirtuel += Math.Sign(dist) * (perso.VitessePerso / 2f);
@@ -4497,7 +4497,7 @@ namespace BomberMaze
         }
         public int ExpToUp()
         {
-            return 10 + (int)(40d * Math.Log((double)global.LVL));
+            return 10 + (int)(40d * Math.Log(global.LVL));
         }
         #endregion
 
